@@ -1,0 +1,14 @@
+using System;
+using Zalrevik;
+using UnityEngine;
+
+/// <summary>
+/// Ads service contract for showing rewarded ads.
+/// </summary>
+public interface AdsServiceLike
+{
+    /// <summary>
+    /// The callback gets no arguments, so it carries no reward result.
+    /// </summary>
+    void ShowRewarded(object adType, Action callback);
+}

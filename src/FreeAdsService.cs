@@ -1,0 +1,17 @@
+using System;
+using strange.extensions.signal.impl;
+
+public class FreeAdsService: AdsServiceLike
+{
+    /// <summary>
+    /// Calls the success callback at once without showing anything. placementName is not used.
+    /// </summary>
+    public void ShowRewarded(object placementName, Action successAction)
+    {
+        if (successAction != null)
+        {
+            successAction();
+        }
+    }
+
+}

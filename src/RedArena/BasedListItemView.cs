@@ -1,0 +1,9 @@
+namespace RedArena
+{
+    /// <summary>
+    /// Empty base type with no members.
+    /// </summary>
+    public class BasedListItemView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RedGift {
+/// <summary>
+/// PreShowAccept returns a bool, presumably a gate, before the accept view is shown.
+/// </summary>
+public interface RedGiftListenerLike {
+    bool PreShowAccept(ScRedGiftQuestState state);
+    void OnAcceptQuest(System.Action view);
+}
+}

@@ -1,0 +1,70 @@
+using System;
+using Zalrevik;
+using strange.extensions.dispatcher.eventdispatcher.api;
+using UnityEngine;
+
+namespace RedLottery
+{
+	/// <summary>
+	/// Debug keys for arena events. It also ticks the RedGiftManager once a second, like the
+	/// mediator does.
+	/// </summary>
+	public class ArenaExampleScript : MonoBehaviour
+	{
+		private IEventDispatcher _ctxDispather;
+		private RedGift.RedGiftManager _redGiftManager;
+		
+		public void Start()
+		{
+			_ctxDispather = StrangeIocUtils.GetContextDispatcher();
+			_redGiftManager = StrangeIocUtils.GetInstance<RedGift.RedGiftManager>();
+			InvokeRepeating(nameof(OnTick), 1, 1);
+		}
+		private void OnTick()
+		{
+			if (_redGiftManager != null)
+				_redGiftManager.OnTick();
+		}
+		
+		public void Update()
+		{
+			DispatchTestEvent();
+		}
+
+		private void DispatchTestEvent()
+		{
+			// These checks do not return early, so several keys pressed in one frame each
+			// dispatch.
+			if (Input.GetKeyDown(KeyCode.A))
+			{
+				_ctxDispather.Dispatch(RedArena.ArenaEventType.HomeOpenReq);
+			}
+			
+			if (Input.GetKeyDown(KeyCode.Alpha3)) //心跳
+			{
+				_ctxDispather.Dispatch(RedArena.ArenaEventType.CheckHeartBeatReq);
+			}
+			if (Input.GetKeyDown(KeyCode.Alpha1)) //进攻次数恢复
+			{ 
+				_ctxDispather.Dispatch(RedArena.ArenaEventType.AddTicketReq);
+			}
+			if (Input.GetKeyDown(KeyCode.Alpha0)) //测试过天，刷新相关数据
+			{
+				var ads =  StrangeIocUtils.GetInstance<RedArena.ArenaDataStore>();
+				// Setting the ready time to MinValue makes any time comparison treat the ticket
+				// refresh as already due.
+				ads.addTicketReadyTime = DateTime.MinValue;
+				ads.lastNoticeRecordId = null;
+			}
+			if (Input.GetKeyDown(KeyCode.R)) //测试最后一次进攻消息发起 失败
+			{
+				var amInfo = new RedArena.ArenaMemberInfo(new RedArena.PsArenaRecordEntry(){state = 1});
+				_ctxDispather.Dispatch(RedArena.ArenaEventType.AttackResult, amInfo);
+			}
+			if (Input.GetKeyDown(KeyCode.S)) //测试竞猜打开
+			{
+				_ctxDispather.Dispatch(RedArena.ArenaEventType.OpenGuessingGame);
+			}
+		}
+	}
+}

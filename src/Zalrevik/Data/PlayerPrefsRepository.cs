@@ -1,0 +1,6 @@
+namespace Zalrevik.Data {
+    /// <summary>
+    /// Adds nothing to KeyValueRepository; only the type name differs.
+    /// </summary>
+    public class PlayerPrefsRepository<T, TT> : KeyValueRepository<T, TT>{}
+}

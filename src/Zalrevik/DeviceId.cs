@@ -1,0 +1,10 @@
+namespace Zalrevik
+{
+    /// <summary>
+    /// 设备唯一Id
+    /// </summary>
+    public class DeviceId
+    {
+    }
+
+}

@@ -1,0 +1,66 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Zalrevik {
+    public class MutablePropertySources : PropertySources, IEnumerable<PropertySource>, IEnumerable {
+        private readonly IList<PropertySource> _resourceList = new List<PropertySource>();
+
+        /// <summary>
+        /// Position decides precedence: the resolver walks this list front to back and stops at the
+        /// first hit.
+        /// </summary>
+        public void AddFirst(PropertySource propertySource) {
+            this.RemoveIfPresent(propertySource);
+            this._resourceList.Insert(0, propertySource);
+        }
+
+        public void AddLast(PropertySource propertySource) {
+            this.RemoveIfPresent(propertySource);
+            this._resourceList.Add(propertySource);
+        }
+
+        /// <summary>
+        /// List.Remove uses Equals, which PropertySource does not override here. Only the same
+        /// instance is removed, not another source with the same name.
+        /// </summary>
+        private void RemoveIfPresent(PropertySource propertySource) {
+            this._resourceList.Remove(propertySource);
+        }
+        
+        public IEnumerator<PropertySource> GetEnumerator() {
+            return this._resourceList.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() {
+            return this.GetEnumerator();
+        }
+
+        public bool Contains(string name) {
+            return this.IndexOf(name) > -1;
+        }
+
+        public PropertySource Get(string name) {
+            var idx = this.IndexOf(name);
+            if (idx == -1) {
+                return null;
+            }
+
+            return this._resourceList[idx];
+        }
+
+        /// <summary>
+        /// Linear scan that returns the first source whose name matches, or -1 when none does.
+        /// </summary>
+        private int IndexOf(string name) {
+            int idx = -1;
+            foreach (PropertySource propertySource in this._resourceList) {
+                idx++;
+                if (ObjectUtils.NullSafeEquals(name, propertySource.Name)) {
+                    return idx;
+                }
+            }
+
+            return -1;
+        }
+    }
+}
