@@ -20,7 +20,7 @@ public class BoxFullLevelNowCoinUIMediator : EventMediator
 
     public override void OnRegister()
     {
-        view.Init();
+        view.SetImgEvent();
         view.dispatcher.AddListener("Event_OnClickGetBtn", OnClickGetBtn);
 
         view.dispatcher.AddListener("Event_OnClickGoOnBtn", OnClickGoOnBtn);

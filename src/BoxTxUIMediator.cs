@@ -16,7 +16,7 @@ public class BoxTxUIMediator : EventMediator {
 
     //注册事件
     public override void OnRegister() {
-        view.OnRegisterFunc();
+        view.Init();
         model.UI_View_Dic.Add(UIName.TriangleUI, view);
 
         //关闭
@@ -74,7 +74,7 @@ public class BoxTxUIMediator : EventMediator {
 
     private void OnResetInfo() {
         if (model.myEat != null) {
-            view.ShowMyCoinUI(model.myEat);
+            view.TriangleItemInfo(model.myEat);
 
         }
 
@@ -108,25 +108,25 @@ public class BoxTxUIMediator : EventMediator {
         // funds are sufficient.
         if (model.myEat.wallet.balance < money) {
             //1.8.3版本的更改
-            view.SetTopUpTipsText("TopUI_TipsNoNowCoin");
+            view.ShowTipsText("TopUI_TipsNoNowCoin");
             return;
         }
 
         if (redGiftProperties.hbType == 3) {
             if (model.wechatUserConnection == null) {
-                view.SetTopUpTipsText(R.strings.hb_withdraw_not_connect);
+                view.ShowTipsText(R.strings.hb_withdraw_not_connect);
                 return;
             }
             // A social withdrawal sends only the amount; the account comes from the linked
             // connection.
-            CsBallFieldscak sendOrder = new CsBallFieldscak();
+            CsRedGiftExchange sendOrder = new CsRedGiftExchange();
             sendOrder.amount = money;
             dispatcher.Dispatch("UIController_Triangle_SendUserInfo", sendOrder);
             return;
         }
         
 
-        view.EnterWithdrawMoneyAccount(model);
+        view.UserInfoNameTextInit(model);
     }
     
     private void OnClickLookUserRule() {
@@ -135,7 +135,7 @@ public class BoxTxUIMediator : EventMediator {
 
     private void Event_OnClickSendOrderBtn() {
 
-        CsBallFieldscak sendOrder = new CsBallFieldscak();
+        CsRedGiftExchange sendOrder = new CsRedGiftExchange();
         // Input text is sent as entered, with no trimming or validation here.
         sendOrder.amount = model.myEat.wallet.withdrawalOpts[view.choiceNumInt].amount;
         sendOrder.alipayAccount = view.NumNumInput.GetComponent<InputField>().text;
@@ -153,27 +153,27 @@ public class BoxTxUIMediator : EventMediator {
         } else {
             isSocialState = false;
         }
-        view.SetSocialPayState(isSocialState);
-        // A payload that is not a PsKnapsackOrder reaches ShowPayConAss as null.
-        view.ShowPayConAss(arg.data as PsKnapsackOrder, model);
+        view.SetAlipayChoice(isSocialState);
+        // A payload that is not a PsRedGiftGemOrder reaches ShowPayConAss as null.
+        view.SetWithdrawalInfo(arg.data as PsRedGiftGemOrder, model);
         // Refreshes the balance and social state after a successful order.
         OnResetInfo();
     }
     
     private void OnTriangle_GetNowCoinBackInfoError() {
-        view.SetTopUpTipsText("Triangle_InfoErrorServiceBack");
+        view.ShowTipsText("Triangle_InfoErrorServiceBack");
     }
     
     private void On_GetTriangleHistoryBackToView(IEvent arg) {
-        ScKnapsackOrdersHistory ScOrders = (ScKnapsackOrdersHistory) arg.data;
-        view.ShowHistoryList(ScOrders);
+        ScRedGiftExchangeHistory ScOrders = (ScRedGiftExchangeHistory) arg.data;
+        view.InitHistoryUI(ScOrders);
     }
 
     private void OnServerSystemError(IEvent obj) {
         ScSystemError error = (ScSystemError) obj.data;
         // Shows the error code only when a payload is present.
         if (error != null) {
-            view.SetTopUpTipsText("系统错误 [" + error.code + "]");
+            view.ShowTipsText("系统错误 [" + error.code + "]");
         }
     }
 
@@ -182,14 +182,14 @@ public class BoxTxUIMediator : EventMediator {
     }
 
     private void OnWithdrawRequestSuccess() {
-        view.SetTopUpTipsText(R.strings.hb_connect_success);
+        view.ShowTipsText(R.strings.hb_connect_success);
     }
     
     private void OnSocialApiResultError(IEvent obj) {
         string errorInfo = (string) obj.data;
         // Blank or whitespace-only error messages are ignored.
         if (!string.IsNullOrWhiteSpace(errorInfo)) {
-            view.SetTopUpTipsText(errorInfo);
+            view.ShowTipsText(errorInfo);
         }
     }
 }

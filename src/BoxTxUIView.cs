@@ -203,7 +203,7 @@ public class BoxTxUIView : View
     /// by index, so the option count must not grow between calls or the server list and the UI rows
     /// fall out of step. Type 0 is a plain option and type 1 shows the new-user badge.
     /// </summary>
-    internal void TriangleItemInfo(ScBallGetMyEat info)
+    internal void TriangleItemInfo(RedGift.ScRedGiftBag info)
     {
         curTriangleUINumText.transform.parent.Find("NumText").GetComponent<Text>().text = info.wallet.balance.ToString();
         // 有则改之,无则生成
@@ -212,7 +212,7 @@ public class BoxTxUIView : View
             // 先生成 根据具体数据
             for (int i = 0; i < info.wallet.withdrawalOpts.Count; i++)
             {
-                PsBallKnapsackOpt itemS = info.wallet.withdrawalOpts[i];
+                RedGift.PsRedGiftGoodsOpt itemS = info.wallet.withdrawalOpts[i];
                 GameObject item = GameObject.Instantiate(itemObj);
                 // 生成后挂载脚本 和 设置 UI
 
@@ -409,7 +409,7 @@ public class BoxTxUIView : View
     }
 
     // 修改提现订单信息UI
-    internal void SetWithdrawalInfo(PsKnapsackOrder OrderInfo, Model model)
+    internal void SetWithdrawalInfo(RedGift.PsRedGiftGemOrder OrderInfo, Model model)
     {
         succViewGetSuccCon.SetActive(true);
 
@@ -420,7 +420,7 @@ public class BoxTxUIView : View
     }
 
     // 初始化提现历史记录界面
-    internal void InitHistoryUI(ScKnapsackOrdersHistory data)
+    internal void InitHistoryUI(RedGift.ScRedGiftExchangeHistory data)
     {
         historyBg.SetActive(true);
         historyCon.SetActive(true);

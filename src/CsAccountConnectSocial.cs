@@ -4,7 +4,7 @@ using ProtoBuf.Meta;
 /// <summary>
 /// 关联社交账户
 /// </summary>
-public class CsAccountConnectSocial : BasedProtoMsg
+public class CsAccountConnectSocial : RedGift.BasedProtoMsg
 {
     /**
      * 提供者ID

@@ -4,6 +4,6 @@ using ProtoBuf.Meta;
 /// <summary>
 /// 获取社交绑定关联
 /// </summary>
-public class CsAccountGetSocialConnections : BasedProtoMsg
+public class CsAccountGetSocialConnections : RedGift.BasedProtoMsg
 {
 }

@@ -36,7 +36,7 @@ public class NewMenuMediator : EventMediator {
 		view.dispatcher.AddListener(NewMenuView.Event_CheckLevelConAndBoxCon, CheckLevelConAndBoxCon);
 
 
-		// Global event carrying the open-box result, with ScBall_openBall as its data.
+		// Global event carrying the open-box result, with ScRedGiftOpenReward as its data.
 		dispatcher.AddListener("Box_SuccBackSingle", Box_SuccBackSingle);
         dispatcher.AddListener("Check_Level_Box_Con_Visible", CheckLevelConAndBoxCon);
 
@@ -60,7 +60,7 @@ public class NewMenuMediator : EventMediator {
     {
         if (view != null)
         {
-            ScBall_openBall ScBall_openBall = (ScBall_openBall)e.data;
+            RedGift.ScRedGiftOpenReward ScBall_openBall = (RedGift.ScRedGiftOpenReward)e.data;
             view.Box_SuccBackSingle (ScBall_openBall);
         }
     }

@@ -91,7 +91,7 @@ public class NewMenuView : View {
     /// Order matters here. The level-up UI is hidden, then the popup is shown, then the conflict
     /// check runs, and the native ad is placed last.
     /// </summary>
-    internal void Box_SuccBackSingle(ScBall_openBall payload) {
+    internal void Box_SuccBackSingle(RedGift.ScRedGiftOpenReward payload) {
 
 		View obj;
 		model.UI_View_Dic.TryGetValue (UIName.LevleUPUI, out obj);

@@ -37,8 +37,8 @@ public class NewShopUIMediator : EventMediator
     {
         // The cost is passed as a negative amount, so the view's consume count must already be set
         // for the item being bought.
-        model.AddCoin(-view.ConsumeCoinCount, "");
-        view.SetModeBtn(view.CurChoose);
+        model.AddCoin(-view.chouJiangCost, "");
+        view.turnGrid(view.id);
     }
 
     private void Watch_ADEvent()
@@ -59,7 +59,7 @@ public class NewShopUIMediator : EventMediator
     private void ADBtnVideoComplete()
     {
         Invoke(nameof(CheckBtn), 1f);
-        var effect = new FlyEffectData(FlyItemType.Coin, view.GetAdBtnRandomPos(), "coin", 100f, 1f);
+        var effect = new FlyEffectData(FlyItemType.Coin, view.GetGoldPosition(), "coin", 100f, 1f);
         effect.SetImg("diamond", "MyImg/UI/MenuUI/diamond");
         effect.endCallBack= DelayAddCoinAfterADBtnFlyeffectEnd;
         dispatcher.Dispatch("TopUI_Command_FlyEffect",effect);
@@ -67,7 +67,7 @@ public class NewShopUIMediator : EventMediator
 
     private void CheckBtn()
     {
-        view.RefreshBtnState();
+        view.SetPageButton();
     }
 
     private void DelayAddCoinAfterADBtnFlyeffectEnd()

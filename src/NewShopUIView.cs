@@ -39,7 +39,7 @@ public class NewShopUIView : View
 	private List<TemporaryItem> uiItemList = new List<TemporaryItem>();
 	private List<TemporaryItem> stampItemList = new List<TemporaryItem>();
 
-	internal void Start()
+	internal void Init()
 	{
 		defManager = StrangeIocUtils.GetInstance<GameDefManager>();
 		ExitBtn = transform.Find("Bg").Find("title/exit").gameObject;

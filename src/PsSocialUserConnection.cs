@@ -4,7 +4,7 @@ using ProtoBuf.Meta;
 /// <summary>
 /// 社交用户绑定
 /// </summary>
-public class PsSocialUserConnection : BasedProtoMsg
+public class PsSocialUserConnection : RedGift.BasedProtoMsg
 {
     /**
      * 提供者ID

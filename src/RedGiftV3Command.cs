@@ -20,7 +20,7 @@ public class RedGiftV3Command : EventCommand {
 	[Inject]
 	public RedGiftV3WechatManager wechatManager { get; set; }
 
-	[Inject(RenrerioContextKeys.MESSAGE_DISPATCHER)]
+	[Inject(RedGiftContextKeys.MESSAGE_DISPATCHER)]
     public IEventDispatcher MessageDispatcher { get; set; }
 
 	[Inject]
@@ -44,8 +44,8 @@ public class RedGiftV3Command : EventCommand {
         this.contextDispatcher.AddListener(RedGiftEvents.SocialAuthorizeReq, this.OnSocialAuthorizeReq);
         this.contextDispatcher.AddListener(RedGiftEvents.SocialConnectReq, this.OnSocialConnectReq);
 
-		this.MessageDispatcher.AddListener(MessageTypeEum.account_connectSocial, this.account_connectSocial);
-		this.MessageDispatcher.AddListener(MessageTypeEum.account_getSocialConnections, this.account_getSocialConnections);
+		this.MessageDispatcher.AddListener(MessageTypeEnum.account_connectSocial, this.account_connectSocial);
+		this.MessageDispatcher.AddListener(MessageTypeEnum.account_getSocialConnections, this.account_getSocialConnections);
 
 		Debug.LogFormat("[RedGiftV3] RedGiftV3Command Initialized.");
     }

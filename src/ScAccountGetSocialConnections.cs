@@ -5,7 +5,7 @@ using ProtoBuf.Meta;
 /// <summary>
 /// 获取社交绑定关联返回
 /// </summary>
-public class ScAccountGetSocialConnections : BasedProtoMsg
+public class ScAccountGetSocialConnections : RedGift.BasedProtoMsg
 {
 
     private PsSocialUserConnection[] _connections;

@@ -20,7 +20,7 @@ namespace RedArena
         [Inject]
         public RenrerioMessageSender messageSender { get; set; }
 
-        [Inject(RenrerioContextKeys.MESSAGE_DISPATCHER)]
+        [Inject(RedGiftContextKeys.MESSAGE_DISPATCHER)]
         public IEventDispatcher messageDispatcher { get; set; }
         
         [Inject]
@@ -39,7 +39,7 @@ namespace RedArena
         public bool isInitialized
         {
             // Becomes true after the first non-null arena reply and is never reset here.
-            get { return _state > RunningState.NONE; }
+            get { return _state > RunningState.Idle; }
         }
 
         /// <summary>

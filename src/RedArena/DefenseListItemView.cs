@@ -13,8 +13,8 @@ namespace RedArena
         private GameObject _stateIcon;
         private Button _itemButton;
         
-        private IRecordEntry _data;
-        public IRecordEntry data
+        private ArenaMemberInfo _data;
+        public ArenaMemberInfo data
         {
             get
             {

@@ -7,7 +7,7 @@ namespace RedArena
     /// <summary>
     /// Shadows the global base type so every arena message logs its fields through reflection.
     /// </summary>
-    public abstract class BasedProtoMsg : global::BasedProtoMsg
+    public abstract class BasedProtoMsg : RedGift.BasedProtoMsg
     {
         public override string ToString()
         {

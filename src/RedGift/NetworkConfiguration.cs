@@ -51,6 +51,11 @@ namespace RedGift {
             } else {
                 serviceUrl = PRODUCTION_API_URL;
             }
+            // A service address set in the environment takes the place of the built-in ones.
+            var configuredUrl = Zalrevik.Env.Get("red-gift.service-url");
+            if (!string.IsNullOrEmpty(configuredUrl)) {
+                serviceUrl = configuredUrl;
+            }
             ((GameHttpService)context.injectionBinder.GetInstance<IGameHttpService>()).ServiceUrl = serviceUrl;
 
             context.injectionBinder.GetInstance<RenrerioMessageHandler>();

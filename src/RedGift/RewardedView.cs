@@ -33,12 +33,12 @@ namespace RedGift
             CloseButton.onClick.AddListener(CloseButtonClick);
         }
 
-        protected override void OnViewOpenEvent()
+        protected override void OnViewShow()
         {
             ShowNativeAd();
         }
 
-        protected override void OnViewClosingEvent()
+        protected override void OnViewClosing()
         {
         }
         

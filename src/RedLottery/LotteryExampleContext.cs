@@ -43,8 +43,8 @@ namespace RedLottery
 			});
 		}
 
-		protected override void postBind(){
-			base.postBind();
+		protected override void postBindings(){
+			base.postBindings();
 			// Dispatched after all bindings exist, so commands mapped to CommandSetup can resolve
 			// what they need.
 			dispatcher.Dispatch(LotteryEventType.CommandSetup);

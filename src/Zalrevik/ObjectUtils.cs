@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Zalrevik {
 
-    public class ObjectUtils {
+    public static class ObjectUtils {
 
 
         public static bool NullSafeEquals(object o1, object o2) {
@@ -43,7 +43,7 @@ namespace Zalrevik {
 
         private static string NULL_STR = "null";
 
-        public static string NullSafeToString(object obj, bool defaultIfNull = true) {
+        public static string NullSafeToString(this object obj, bool defaultIfNull = true) {
 
             if (obj == null) {
                 return defaultIfNull ? NULL_STR : null;
@@ -66,7 +66,7 @@ namespace Zalrevik {
             return obj.ToString();
         }
 
-        public static string ToStringReflection(object obj) {
+        public static string ToStringReflection(this object obj) {
             ReflectionToStringBuilder builder = new ReflectionToStringBuilder(obj);
             builder.Build();
             return builder.ToString();

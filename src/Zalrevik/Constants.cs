@@ -1,0 +1,5 @@
+namespace Zalrevik {
+    public static class Constants {
+        public const string KeyWechatResponseErrmsg = "errmsg";
+    }
+}

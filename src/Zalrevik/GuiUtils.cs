@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Zalrevik {
+    public static class GuiUtils {
+        public enum SpaceType {
+            /// <summary>
+            /// Screen pixels with the origin at the top left, as native (Android) views use.
+            /// </summary>
+            AndroidScreen
+        }
+
+        public static void DestroyChildren(GameObject parent) {
+            foreach (Transform child in parent.transform) {
+                Object.Destroy(child.gameObject);
+            }
+        }
+
+        /// <summary>
+        /// The screen rect that the RectTransform covers, in the given space.
+        /// </summary>
+        public static Rect GetRectInCanvas(this RectTransform rectTransform, Canvas canvas, Camera camera, SpaceType spaceType) {
+            var corners = new Vector3[4];
+            rectTransform.GetWorldCorners(corners);
+            var eye = canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : camera;
+            var min = RectTransformUtility.WorldToScreenPoint(eye, corners[0]);
+            var max = RectTransformUtility.WorldToScreenPoint(eye, corners[2]);
+            // Unity's screen origin is the bottom left; flip y for a top-left origin.
+            return new Rect(min.x, Screen.height - max.y, max.x - min.x, max.y - min.y);
+        }
+    }
+}

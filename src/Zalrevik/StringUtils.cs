@@ -1,0 +1,7 @@
+namespace Zalrevik {
+    public static class StringUtils {
+        public static bool HasText(string str) {
+            return !string.IsNullOrWhiteSpace(str);
+        }
+    }
+}
