@@ -1,5 +1,4 @@
 using System;
-using strange.extensions.signal.impl;
 
 public class FreeAdsService: AdsServiceLike
 {

@@ -5,7 +5,6 @@ using strange.extensions.injector.api;
 using strange.extensions.context.impl;
 using strange.extensions.context.api;
 using strange.extensions.mediation.api;
-using strange.extensions.implicitBind.impl;
 
 namespace RedArena
 {

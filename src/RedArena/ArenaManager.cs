@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
+using RedGift;
 using UnityEngine;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using EventDispatcherExtension;
 
 namespace RedArena
 {

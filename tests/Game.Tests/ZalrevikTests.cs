@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using RedLottery;
+using UnityEngine;
+using Xunit;
+using Zalrevik;
+using Zalrevik.Data;
+
+namespace Game.Tests
+{
+    public class EnvTests : TestHost
+    {
+        [Fact]
+        public void LaterProfilesWinOverEarlierOnesAndTheDefaultSection()
+        {
+            WriteResource("Config/AppMulti", "{\"default\":{\"a\":\"d\",\"b\":\"d\",\"c\":\"d\",\"n\":5},\"dev\":{\"a\":\"dev\",\"b\":\"dev\"},\"qa\":{\"a\":\"qa\"}}");
+            Env.activeProfiles = new[] { "dev", "qa", "missing" };
+
+            Assert.Equal("qa", Env.Get("a"));
+            Assert.Equal("dev", Env.Get("b"));
+            Assert.Equal("d", Env.Get("c"));
+            Assert.Null(Env.Get("none"));
+            Assert.Equal(5, Env.sharedInstance.GetProperty<int>("n"));
+            Assert.Equal("5", Env.Get("n"));
+        }
+    }
+
+    public class RepositoryTests : TestHost
+    {
+        private static UserQuest Quest(long id, int progress)
+        {
+            return new UserQuest { id = id, progress = progress, roundDef = new RoundDef { id = (int)(id % 100), funcParam0 = 3 } };
+        }
+
+        [Fact]
+        public void InMemoryRepositorySavesFindsSortsAndDeletes()
+        {
+            var repository = new DefaultRepositoryFactory().GetRepository<UserQuestRepository>();
+            repository.SaveAll(new[] { Quest(2024060102, 1), Quest(2024060101, 3), Quest(2024060103, 2) });
+
+            Assert.Equal(3, repository.Count());
+            Assert.Equal(3, repository.FindById(2024060101).progress);
+            Assert.Equal(new long[] { 2024060103 }, repository.FindAll(q => q.progress == 2).Select(q => q.id));
+            Assert.Equal(new long[] { 2024060101, 2024060102, 2024060103 }, repository.FindAll(Sort.By(Direction.ASC, "id")).Select(q => q.id));
+            Assert.Equal(new long[] { 3, 2, 1 }, repository.FindAll(Sort.By(Direction.DESC, "progress")).Select(q => (long)q.progress));
+
+            repository.DeleteById(2024060102);
+            Assert.Null(repository.FindById(2024060102));
+            Assert.Equal(2, repository.Count());
+            Assert.Throws<ArgumentException>(() => repository.Save(Quest(0, 1)));
+        }
+
+        [Fact]
+        public void PlayerPrefsRepositoryReloadsWhatItSaved()
+        {
+            var saved = new DefaultRepositoryFactory().GetRepository<UserQuestResultRepository>();
+            saved.Save(Quest(2024060105, 4));
+            Assert.True(PlayerPrefs.HasKey("RedLottery.UserQuests"));
+
+            var reloaded = new DefaultRepositoryFactory().GetRepository<UserQuestResultRepository>();
+            var quest = reloaded.FindById(2024060105);
+            Assert.Equal(4, quest.progress);
+            Assert.Equal(5, quest.questRoundId);
+            Assert.Equal(1, reloaded.Count());
+        }
+    }
+
+    public class GameDefRepositoryFactoryTests : TestHost
+    {
+        [Fact]
+        public void TableRowsComeFromTheJsonTextAsset()
+        {
+            LitJsonUtils.RegisterCustomImporter();
+            WriteResource("Config/defs", "{\"lotteryRounds\":[{\"id\":1,\"name\":\"r1\",\"beginTimePart\":\"00:00\",\"endTimePart\":\"12:00\",\"rewardAmount\":8.5,\"rewardUserNumber\":10,\"funcParam0\":3},{\"id\":2,\"rewardAmount\":5}]}");
+            var factory = new GameDefRepositoryFactory();
+            factory.AddConfigTableMeta(typeof(RoundDef), "Config/defs", "lotteryRounds");
+
+            var repository = factory.GetRepository<RoundDefRepository>();
+
+            Assert.Equal(2, repository.Count());
+            Assert.Equal(8.5f, repository.FindById(1).rewardAmount);
+            Assert.Equal("12:00", repository.FindById(1).endTimePart);
+            Assert.Equal(5f, repository.FindById(2).rewardAmount);
+        }
+
+        [Fact]
+        public void AMissingResourceOrKeySpaceFails()
+        {
+            WriteResource("Config/defs", "{\"other\":[]}");
+            var factory = new GameDefRepositoryFactory();
+            factory.AddConfigTableMeta(typeof(RoundDef), "Config/defs", "lotteryRounds");
+            factory.AddConfigTableMeta(typeof(NpcDef), "Config/none", "lotteryNpcs");
+
+            Assert.Contains("keySpace", Assert.Throws<ArgumentException>(() => factory.GetRepository<RoundDefRepository>()).Message);
+            Assert.Contains("resource", Assert.Throws<ArgumentException>(() => factory.GetRepository<NpcDefRepository>()).Message);
+        }
+    }
+}
