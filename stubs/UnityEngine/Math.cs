@@ -166,7 +166,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random rng = new System.Random(1);
+        internal static System.Random rng = new System.Random(1);
         // Floats: inclusive range; ints: max exclusive (as Unity does).
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);

@@ -98,7 +98,8 @@ namespace UnityEngine
             if (HeadlessPlayer.PrefsFile != null) File.WriteAllText(HeadlessPlayer.PrefsFile, JsonSerializer.Serialize(data));
         }
         static void Set(string key, object value) { data[key] = value; Save(); }
-        static T Get<T>(string key, T def) => data.TryGetValue(key, out var v) && v is T t ? t : def;
+        static T Get<T>(string key, T def) =>
+            !data.TryGetValue(key, out var v) ? def : v is T t ? t : v is string || typeof(T) == typeof(string) ? def : (T)Convert.ChangeType(v, typeof(T));
         public static void SetString(string key, string value) => Set(key, value);
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);

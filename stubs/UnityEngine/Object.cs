@@ -45,7 +45,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         public static Object[] FindObjectsOfType(Type type) =>
             Headless.HeadlessPlayer.SceneObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g == null ? Enumerable.Empty<Object>() : (type.IsAssignableFrom(typeof(GameObject)) ? new Object[] { g } : g.comps.Where(type.IsInstanceOfType)))
+                .SelectMany(g => type.IsAssignableFrom(typeof(GameObject)) ? new Object[] { g } : g.comps.Where(type.IsInstanceOfType).Cast<Object>())
                 .ToArray();
 
         // Deep copy of an object tree; references inside the tree are remapped to the copies.
@@ -55,6 +55,7 @@ namespace UnityEngine
             var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var copy = CopyTree(src, map);
+            copy._name += "(Clone)";
             foreach (var kv in map.ToList())
                 if (kv.Key is Component c && !(c is Transform)) CopyFields(c, kv.Value, c.GetType(), map);
             copy.transform.Attach(parent, worldPositionStays);
