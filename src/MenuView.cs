@@ -29,6 +29,7 @@ public class MenuView : View {
 	private GameObject boxLeftDownNowCoinText;
 	private GameObject fullLevelIconBtn;
 	public GameObject showKeyBoxIcon;
+	public static Vector3 BIBTrans; // where the waiting red gift icon sits; zero until the menu places it
 
 
 	[Inject]

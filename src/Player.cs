@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 using Zalrevik;
 using UnityEngine;
-using Zalrevik.Level;
 
 /// <summary>
 /// Player state and settings. The static counters are shared across all instances.

@@ -1,4 +1,3 @@
-using Common;
 using Zalrevik;
 using RedLottery;
 using strange.extensions.context.api;

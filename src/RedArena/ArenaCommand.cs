@@ -2,7 +2,6 @@ using strange.extensions.command.impl;
 using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
-using EventDispatcherExtension;
 using Zalrevik;
 
 namespace RedArena

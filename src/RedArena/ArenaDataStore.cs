@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using EventDispatcherExtension;
 using LitJson;
 
 namespace RedArena

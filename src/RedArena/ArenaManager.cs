@@ -4,7 +4,6 @@ using UnityEngine;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using EventDispatcherExtension;
 
 namespace RedArena
 {

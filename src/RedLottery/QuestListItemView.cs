@@ -1,4 +1,3 @@
-using BravaBex.GameMvc;
 using strange.extensions.dispatcher.api;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -1,4 +1,3 @@
-using BravaBex.GameMvc;
 using UnityEngine;
 using UnityEngine.UI;
 
