@@ -6,7 +6,7 @@ using strange.extensions.dispatcher.eventdispatcher.api;
 public class RedGiftV3Manager
 {
 	[Inject]
-    public RenrerioMessageSender messageSender { get; set; }
+    public RedGift.RenrerioMessageSender messageSender { get; set; }
 	
 	[PostConstruct]
     public void Initialize()

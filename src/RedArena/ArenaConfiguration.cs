@@ -35,7 +35,7 @@ namespace RedArena
             
             // Each mapping ties a message name to its client request type and server reply type; a
             // name with no mapping has no types to pair its replies with.
-            var twoWayMessageMapping = injectionBinder.GetInstance<TwoWayMessageMapping>();
+            var twoWayMessageMapping = injectionBinder.GetInstance<RedGift.TwoWayMessageMapping>();
             twoWayMessageMapping.AddMapping(ArenaMessageType.redArena_getRedArena, typeof(CsArenaGetArena), typeof(ScArenaGetArena));
             twoWayMessageMapping.AddMapping(ArenaMessageType.redArena_addTicket, typeof(CsArenaAddTicket), typeof(ScArenaAddTicket));
             twoWayMessageMapping.AddMapping(ArenaMessageType.redArena_getTargetUsers, typeof(CsArenaGetTargetUsers), typeof(ScArenaGetTargetUsers));

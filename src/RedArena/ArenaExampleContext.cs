@@ -16,7 +16,7 @@ namespace RedArena
         {
             base.mapBindings();
 
-            LitJsonUtils.RegisterCustomImporter();
+            Zalrevik.LitJsonUtils.RegisterCustomImporter();
             
             var zalrevikEnv = Zalrevik.Env.sharedInstance;
             injectionBinder.Bind<Zalrevik.IEnvironment>().ToValue(zalrevikEnv);

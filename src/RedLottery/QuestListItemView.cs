@@ -92,7 +92,7 @@ namespace RedLottery {
 			string progressMessage = "";
 
 			// 状态：可参与
-			if (_data.questState == QuestState.None)
+			if (_data.questState == QuestState.NotStarted)
 			{
 				enableJoinButton = false;
 				questStateMessage = "可参与";

@@ -1,3 +1,4 @@
+using Zalrevik;
 using UnityEngine;
 using UnityEngine.UI;
 

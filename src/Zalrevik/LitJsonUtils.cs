@@ -29,9 +29,22 @@ namespace Zalrevik {
                     continue;
                 }
 
-                var value = source[key];
-                property.SetValue(target, value == null ? null : JsonMapper.ToObject(value.ToJson(), property.PropertyType));
+                property.SetValue(target, ToValue(source[key], property.PropertyType));
             }
+        }
+
+        private static object ToValue(JsonData value, Type type) {
+            if (value == null) {
+                return ConvertUtils.ConvertTo(null, type);
+            }
+
+            if (value.IsObject || value.IsArray) {
+                return JsonMapper.ToObject(value.ToJson(), type);
+            }
+
+            object primitive = value.IsString ? (string)value : value.IsInt ? (int)value
+                : value.IsLong ? (long)value : value.IsDouble ? (double)value : (object)(bool)value;
+            return ConvertUtils.ConvertTo(primitive, type);
         }
     }
 }

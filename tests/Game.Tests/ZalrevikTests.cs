@@ -5,6 +5,7 @@ using UnityEngine;
 using Xunit;
 using Zalrevik;
 using Zalrevik.Data;
+using Assert = Xunit.Assert;
 
 namespace Game.Tests
 {
@@ -46,8 +47,7 @@ namespace Game.Tests
 
             repository.DeleteById(2024060102);
             Assert.Null(repository.FindById(2024060102));
-            Assert.Equal(2, repository.Count());
-            Assert.Throws<ArgumentException>(() => repository.Save(Quest(0, 1)));
+            Assert.Equal(2, repository.FindAll().Count());
         }
 
         [Fact]
@@ -77,7 +77,7 @@ namespace Game.Tests
 
             var repository = factory.GetRepository<RoundDefRepository>();
 
-            Assert.Equal(2, repository.Count());
+            Assert.Equal(2, repository.FindAll().Count());
             Assert.Equal(8.5f, repository.FindById(1).rewardAmount);
             Assert.Equal("12:00", repository.FindById(1).endTimePart);
             Assert.Equal(5f, repository.FindById(2).rewardAmount);

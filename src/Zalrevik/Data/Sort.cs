@@ -31,7 +31,7 @@ namespace Zalrevik.Data {
             Assert.IsTrue(properties.Length != 0, "At least one property must be given!");
 
             // One ascending or descending order per property, in the given sequence.
-            return By(CollectionUtils.Collect(properties, property => new Order(direction, property)));
+            return By(CollectionUtils.Collect<string, Order>(properties, property => new Order(direction, property)));
         }
 
         public static Sort By(IList<Order> orders) {

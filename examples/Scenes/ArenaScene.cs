@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    public static class ArenaScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

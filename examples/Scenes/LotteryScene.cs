@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    public static class LotteryScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    public static class RedGiftScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}
