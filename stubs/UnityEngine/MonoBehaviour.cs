@@ -30,16 +30,11 @@ namespace UnityEngine
         {
             if (go == null || !go.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             return HeadlessPlayer.StartRoutine(this, routine);
         }
-        public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)HeadlessPlayer.FindMethod(GetType(), methodName, 0).Invoke(this, null));
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var r in HeadlessPlayer.routines.Where(r => r.owner == this && r.root == routine)) r.done = true; }
-        public void StopAllCoroutines() { foreach (var r in HeadlessPlayer.routines.Where(r => r.owner == this)) r.done = true; }
 
         public void Invoke(string methodName, float time) => HeadlessPlayer.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => HeadlessPlayer.AddInvoke(this, methodName, time, repeatRate);
@@ -47,8 +42,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) => HeadlessPlayer.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         public bool IsInvoking() => HeadlessPlayer.invokes.Any(i => i.owner == this);
         public bool IsInvoking(string methodName) => HeadlessPlayer.invokes.Any(i => i.owner == this && i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -59,12 +52,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal bool done;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object wait;
@@ -75,10 +65,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
     }
 
     public abstract class CustomYieldInstruction : IEnumerator

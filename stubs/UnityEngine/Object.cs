@@ -18,38 +18,23 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !Dead(o);
         public override string ToString() => name + " (" + GetType().FullName + ")";
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
         public static void Destroy(Object obj) { if (!Dead(obj)) Headless.HeadlessPlayer.destroyQueue.Add(obj); }
-        public static void Destroy(Object obj, float t) { if (t <= 0) Destroy(obj); else Headless.HeadlessPlayer.AddTimer(obj, t); }
         public static void DestroyObject(Object obj) => Destroy(obj);
-        public static void DestroyImmediate(Object obj) => Headless.HeadlessPlayer.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.persistent = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var c = (T)Clone(original, null, false);
-            ((c as GameObject)?.transform ?? (c as Component)?.transform).position = position;
-            return c;
-        }
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) =>
-            Headless.HeadlessPlayer.SceneObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => type.IsAssignableFrom(typeof(GameObject)) ? new Object[] { g } : g.comps.Where(type.IsInstanceOfType).Cast<Object>())
-                .ToArray();
+        public static T FindObjectOfType<T>() where T : Object =>
+            Headless.HeadlessPlayer.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).FirstOrDefault();
 
         // Deep copy of an object tree; references inside the tree are remapped to the copies.
-        static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        static Object Clone(Object original, Transform parent)
         {
             if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var src = original as GameObject ?? ((Component)original).gameObject;
@@ -58,14 +43,14 @@ namespace UnityEngine
             copy._name += "(Clone)";
             foreach (var kv in map.ToList())
                 if (kv.Key is Component c && !(c is Transform)) CopyFields(c, kv.Value, c.GetType(), map);
-            copy.transform.Attach(parent, worldPositionStays);
+            copy.transform.Attach(parent);
             Headless.HeadlessPlayer.Wake(copy);
             return map[original];
         }
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, active = src.active };
+            var go = new GameObject(src.name, false) { tag = src.tag, active = src.active };
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.CopyFrom(src.transform);
@@ -124,12 +109,6 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 }
 
 namespace UnityEngine.Serialization

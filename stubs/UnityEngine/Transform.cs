@@ -7,22 +7,18 @@ using UnityEngine.Headless;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         [NonSerialized] internal Transform _parent;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent { get => _parent; set => SetParent(value); }
-        public Transform root => _parent == null ? this : _parent.root;
+        internal Transform root => _parent == null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
         public Vector3 position
         {
@@ -30,12 +26,8 @@ namespace UnityEngine
             set => localPosition = _parent == null ? value : Div(value - _parent.position, _parent.lossyScale);
         }
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Translate(Vector3 translation) => position += translation; // rotation is not modelled
 
         public Transform Find(string path)
         {
@@ -68,13 +60,12 @@ namespace UnityEngine
             var world = position;
             bool scene = p == null ? go.inScene : p.go.inScene;
             Unlink();
-            Attach(p, false, scene);
+            Attach(p, scene);
             if (worldPositionStays) position = world;
             bool now = go.inScene && go.activeInHierarchy;
             if (!was && now) HeadlessPlayer.Wake(go);
             else if (was && !now) HeadlessPlayer.Sleep(go);
         }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 
         internal void Unlink()
         {
@@ -82,7 +73,7 @@ namespace UnityEngine
             else HeadlessPlayer.roots.Remove(go);
             _parent = null;
         }
-        internal void Attach(Transform p, bool worldPositionStays, bool? inScene = null)
+        internal void Attach(Transform p, bool? inScene = null)
         {
             _parent = p;
             p?.children.Add(this);
@@ -99,7 +90,7 @@ namespace UnityEngine
 
         internal virtual void CopyFrom(Transform s)
         {
-            localPosition = s.localPosition; localScale = s.localScale; localRotation = s.localRotation;
+            localPosition = s.localPosition; localScale = s.localScale;
         }
     }
 
@@ -117,13 +108,14 @@ namespace UnityEngine
         public Vector2 offsetMin
         {
             get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
-            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
+            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, new Vector2(1, 1) - pivot); }
         }
         public Vector2 offsetMax
         {
-            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
+            get => anchoredPosition + Vector2.Scale(sizeDelta, new Vector2(1, 1) - pivot);
             set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
         }
+        // sizeDelta plus the anchors' share of the parent's rect, around the pivot.
         public Rect rect
         {
             get
