@@ -70,7 +70,7 @@ namespace UnityEngine
             bool found = false;
             foreach (var c in comps.OfType<MonoBehaviour>().ToList())
             {
-                var m = HeadlessPlayer.FindMethod(c.GetType(), methodName, value == null ? 0 : 1) ?? (value == null ? HeadlessPlayer.FindMethod(c.GetType(), methodName, 1) : null);
+                var m = HeadlessPlayer.FindMethod(c.GetType(), methodName, value == null ? 0 : 1) ?? HeadlessPlayer.FindMethod(c.GetType(), methodName, value == null ? 1 : 0);
                 if (m == null) continue;
                 found = true;
                 HeadlessPlayer.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
