@@ -61,9 +61,7 @@ namespace Scenes
 
         public static InputField Input(string name, GameObject parent)
         {
-            var input = Add<InputField>(name, parent);
-            input.textComponent = Text("Text", input.gameObject);
-            return input;
+            return Add<InputField>(name, parent);
         }
 
         /// <summary>
