@@ -44,7 +44,7 @@ namespace Scenes
         public static Button Button(string name, GameObject parent, string label = null, bool active = true)
         {
             var b = Add<Button>(name, parent, active);
-            b.gameObject.AddComponent<Image>();
+            b.image = b.gameObject.AddComponent<Image>();
             if (label != null)
             {
                 Text("Text", b.gameObject, label);

@@ -49,9 +49,6 @@ namespace RedLottery {
 			_closeButton.onClick.AddListener (OnCloseButtonClick);
 			_historyButton.onClick.AddListener (OnHistoryButtonClick);
 			_ruleButton.onClick.AddListener (OnRuleButtonClick);
-			// Starts at once and repeats every 5 seconds, each time fading the current notice out
-			// and showing the next winner.
-			InvokeRepeating ("HideAndShowNextNotice", 0f, 5f);
 		}
 
 		/// <summary>

@@ -64,6 +64,12 @@ namespace Zalrevik.Data {
             return _entityMap.Values.Cast<T>();
         }
 
+        public new long Count(Type domainType) {
+            // Like the reads, lets the listener load the stored entries first.
+            listener?.OnBeforeRead(ResolveKeySpace(domainType), domainType, mapKeyValueStore);
+            return base.Count(domainType);
+        }
+
         public void DeleteAll(Type type) {
             // Clears every entry whatever the type, and does not notify the listener.
             _entityMap.Clear();
