@@ -24,6 +24,7 @@ namespace RedArena
             // Resolving the ad service right away builds it during setup instead of on first
             // injection.
             injectionBinder.GetInstance<AdsServiceLike>();
+            injectionBinder.Bind<Model>().ToSingleton();
           
             // Both modules register their bindings on this context, so they must run before
             // postBindings dispatches CommandSetup.
