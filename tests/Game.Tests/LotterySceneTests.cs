@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using RedLottery;
-using UnityEngine;
-using UnityEngine.Headless;
 using Xunit;
 using Zalrevik;
 using Zalrevik.Data;
@@ -218,10 +216,9 @@ namespace Game.Tests
         public void ThePreloadSceneLoadsBuildIndexOne()
         {
             Load("preload");
-            HeadlessPlayer.AddScene(1, "redgift", () => new GameObject("Scene1"));
             Run("wait 1");
             Assert.Null(Find("PreloadRoot"));
-            Assert.NotNull(Find("Scene1"));
+            Assert.NotNull(Find("RedGift/Canvas/RedGiftView"));
         }
     }
 }
