@@ -154,7 +154,7 @@ public class BoxTxUIMediator : EventMediator {
             isSocialState = false;
         }
         view.SetAlipayChoice(isSocialState);
-        // A payload that is not a PsRedGiftGemOrder reaches ShowPayConAss as null.
+        // A payload that is not a PsRedGiftGemOrder reaches SetWithdrawalInfo as null.
         view.SetWithdrawalInfo(arg.data as PsRedGiftGemOrder, model);
         // Refreshes the balance and social state after a successful order.
         OnResetInfo();
