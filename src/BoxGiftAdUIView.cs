@@ -71,12 +71,12 @@ public class BoxGiftAdUIView : View {
     }
 
     /// <summary>
-    /// Pads the amount to two decimals, e.g. 5 becomes "5.00" and 5.5 becomes "5.50"; the output
-    /// follows the current culture's ToString.
+    /// Pads the amount to two decimals, e.g. 5 becomes "5.00" and 5.5 becomes "5.50"; the amount
+    /// is written with a dot whatever the device culture.
     /// </summary>
     private void Text2Value(Model m) {
         //1.8.3版本版本修改
-        string text = m.TriangleInfo.redPacketAmount.ToString();
+        string text = m.TriangleInfo.redPacketAmount.ToString(System.Globalization.CultureInfo.InvariantCulture);
         string[] tempT = text.Split('.');
         if (tempT.Length == 1) {
             text += ".00";

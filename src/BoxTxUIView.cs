@@ -200,8 +200,8 @@ public class BoxTxUIView : View
 
     /// <summary>
     /// The option list is built once from withdrawalOpts. Later calls reuse the existing children
-    /// by index, so the option count must not grow between calls or the server list and the UI rows
-    /// fall out of step. Type 0 is a plain option and type 1 shows the new-user badge.
+    /// by index and hide the rows past a shorter list, so the option count must not grow between
+    /// calls or the server list and the UI rows fall out of step. Type 0 is a plain option and type 1 shows the new-user badge.
     /// </summary>
     internal void TriangleItemInfo(RedGift.ScRedGiftBag info)
     {
@@ -245,6 +245,8 @@ public class BoxTxUIView : View
             // 有则修改数据
             for (int i = 0; i < itemCon.transform.childCount; i++)
             {
+                itemCon.transform.GetChild(i).gameObject.SetActive(i < info.wallet.withdrawalOpts.Count);
+                if (i >= info.wallet.withdrawalOpts.Count) continue;
                 itemCon.transform.GetChild(i).transform.Find("Bg").gameObject.SetActive(false);
                 itemCon.transform.GetChild(i).transform.Find("TriangleLevelText").GetComponent<I18nedText>().SetParams(info.wallet.withdrawalOpts[i].amount.ToString());
                 itemCon.transform.GetChild(i).transform.Find("TriangleLevelText").GetComponent<Text>().color = noChoiceTextColor;
@@ -538,6 +540,7 @@ RawImage socialUserImage;
             var texture = www.texture;
             this.socialUserImage.texture = texture;
         }
+        www.Dispose();
     }
 
     /// <summary>

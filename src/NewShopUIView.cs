@@ -185,9 +185,8 @@ public class NewShopUIView : View
 		if (tI.type == 2)
 		{
 			if (currentUISelect != null) currentUISelect.GetChild(0).GetChild(0).GetChild(1).gameObject.SetActive(false);
-			// Assumes some item is already selected; FirstOrDefault returns null otherwise and the
-			// assignment throws.
-			uiItemList.Where(i => i.isSelect).FirstOrDefault().isSelect = false;
+			// Clears every selection, the clicked item's too; the next line selects it again.
+			uiItemList.Where(i => i.isSelect).ToList().ForEach(i => i.isSelect = false);
 			uiItemList.Where(i => i.id == tI.id).FirstOrDefault().isSelect = true;
 			currentUISelect = tI.item;
 			currentUISelect.GetChild(0).GetChild(0).GetChild(1).gameObject.SetActive(true);
@@ -196,7 +195,7 @@ public class NewShopUIView : View
 		{
 			if (currentStampSelect != null)
 				currentStampSelect.GetChild(0).GetChild(0).GetChild(1).gameObject.SetActive(false);
-			stampItemList.Where(i => i.isSelect).FirstOrDefault().isSelect = false;
+			stampItemList.Where(i => i.isSelect).ToList().ForEach(i => i.isSelect = false);
 			stampItemList.Where(i => i.id == tI.id).FirstOrDefault().isSelect = true;
 			currentStampSelect = tI.item;
 			currentStampSelect.GetChild(0).GetChild(0).GetChild(1).gameObject.SetActive(true);

@@ -16,13 +16,13 @@ public class ToastUtils
         if (toastView == null)
         {
              GameObject toastPrefab = Resources.Load<GameObject>(toastPrefabPath);
-            GameObject.Instantiate(toastPrefab);
-            // This reads the component from the prefab asset, not from the spawned instance. When
-            // the prefab lacks one, toastView stays null for this call and no text is shown.
-            ToastView toastView1 = toastPrefab.GetComponent<ToastView>();
+            GameObject toastObject = GameObject.Instantiate(toastPrefab);
+            // The component is taken from the spawned instance, and added to it when the prefab
+            // lacks one.
+            ToastView toastView1 = toastObject.GetComponent<ToastView>();
             if (toastView1 == null)
             {
-                toastPrefab.AddComponent<ToastView>();
+                toastView1 = toastObject.AddComponent<ToastView>();
             }
             toastView = toastView1;
 

@@ -24,6 +24,7 @@ public class ballineTest : MonoBehaviour
             list.Add(state.name);
         }
 
+        StopAllCoroutines();
         StartCoroutine(Wait());
     }
 

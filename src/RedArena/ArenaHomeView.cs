@@ -149,9 +149,8 @@ namespace RedArena
         void SetActiveChild(GameObject parent, int i) {
             for (var j = 0; j < parent.transform.childCount; j++) {
                 parent.transform.GetChild(j).gameObject.SetActive(j == i);
-                // Any pass over a child named "Group2" hides the revenge tip, whichever index is
-                // selected.
-                if (parent.transform.GetChild(j).gameObject.name == "Group2") {
+                // Showing the child named "Group2" hides the revenge tip.
+                if (j == i && parent.transform.GetChild(j).gameObject.name == "Group2") {
                     _enemyRevengeTip.SetActive(false);
                 }
             }

@@ -114,6 +114,7 @@ namespace RedGift
 
             var responseCode = req.responseCode;
             var responseData = req.downloadHandler.text;
+            req.Dispose();
 
             Debug.LogFormat("[HTTP] Response: {0} -- {1}", responseCode, responseData);
             if (!(responseCode >= 200 && responseCode < 300))

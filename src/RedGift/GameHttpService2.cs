@@ -17,12 +17,6 @@ namespace RedGift
     public class GameHttpService2 : IGameHttpService
     {
         private string _serviceUrl;
-        /// <summary>
-        /// Only one pending message is held. A second send before the stream callback runs
-        /// overwrites it, and the first is lost.
-        /// </summary>
-        private MessageObj _messageData;
-
         // 双向消息映射
         [Inject]
         public TwoWayMessageMapping TwoWayMessageMapping { get; set; }
@@ -74,13 +68,10 @@ namespace RedGift
 
         private void SendMessageItem(MessageObj messageData)
         {
-            // Must be set before DoSendMessageItemAsync, because the callback reads this field
-            // instead of a parameter.
-            _messageData = messageData;
-            DoSendMessageItemAsync();
+            DoSendMessageItemAsync(messageData);
         }
 
-        private void DoSendMessageItemAsync()
+        private void DoSendMessageItemAsync(MessageObj messageData)
         {
             var accessToken = AccessTokenHolder.accessToken;
             // Unlike GameHttpService, msgtype is not in the URL; the server sees the type only in
@@ -92,17 +83,18 @@ namespace RedGift
             var request = (HttpWebRequest) WebRequest.Create(url);
             request.Method = "POST";
 
-            request.BeginGetRequestStream(GetRequestStreamCallback, request);
+            // Each request carries its own message to the stream callback.
+            request.BeginGetRequestStream(ar => GetRequestStreamCallback(ar, messageData), request);
         }
 
         /// <summary>
         /// Runs on a thread-pool thread. It uses no Unity API apart from logging.
         /// </summary>
-        private void GetRequestStreamCallback(IAsyncResult ar)
+        private void GetRequestStreamCallback(IAsyncResult ar, MessageObj messageData)
         {
             var request = (HttpWebRequest) ar.AsyncState;
 
-            var json = GetServiceStringAndData(_messageData);
+            var json = GetServiceStringAndData(messageData);
             var requestData = json[0];
             var requestBytes = (byte[]) json[1];
 
@@ -116,13 +108,21 @@ namespace RedGift
         }
 
         /// <summary>
-        /// An HTTP error status makes EndGetResponse throw a WebException, so the status check
-        /// below mainly covers other non-2xx codes.
+        /// An HTTP error status makes EndGetResponse throw a WebException; its response is read and
+        /// closed like any other and ends at the status check below.
         /// </summary>
         private void GetResponseCallback(IAsyncResult ar)
         {
             var request = (HttpWebRequest) ar.AsyncState;
-            var response = (HttpWebResponse) request.EndGetResponse(ar);
+            HttpWebResponse response;
+            try
+            {
+                response = (HttpWebResponse) request.EndGetResponse(ar);
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                response = (HttpWebResponse) e.Response;
+            }
             var stream = response.GetResponseStream();
             var reader = new System.IO.StreamReader(stream);
             var responseData = reader.ReadToEnd();

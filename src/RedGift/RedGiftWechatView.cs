@@ -57,6 +57,7 @@ namespace RedGift
                 Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 HeadImage.sprite = sprite;
             }
+            scriptDownload.Dispose();
         }
         
 

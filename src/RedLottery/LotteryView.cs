@@ -31,6 +31,10 @@ namespace RedLottery {
 				_homeView = this.GetComponentInChildren<HomeView> (true);
 			}
 
+			if (_historyView == null) {
+				_historyView = this.GetComponentInChildren<HistoryView> (true);
+			}
+
 			if (_ruleView == null) {
 				_ruleView = this.GetComponentInChildren<RuleView> (true);
 			}

@@ -23,10 +23,11 @@ namespace RedLottery {
 		private Type _itemRendererType;
 
 		/// <summary>
-		/// Also stores the type's full name in the serialized field.
+		/// Also stores the type's full name in the serialized field; with only the name set, the
+		/// type is looked up from it.
 		/// </summary>
 		public Type itemRendererType {
-			get { return this._itemRendererType; }
+			get { return this._itemRendererType ?? (this._itemRendererType = Type.GetType (_itemRendererTypeName)); }
 			set {
 				this._itemRendererType = value;
 				_itemRendererTypeName = value.FullName;

@@ -30,7 +30,7 @@ namespace Zalrevik {
         }
 
         public static bool IsToday(long timeMillis) {
-            return IsToday(FromTimeMillis(timeMillis));
+            return IsToday(FromTimeMillis(timeMillis).ToLocalTime());
         }
 
         public static bool IsToday(DateTime dt) {

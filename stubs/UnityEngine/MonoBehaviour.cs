@@ -36,6 +36,11 @@ namespace UnityEngine
             return HeadlessPlayer.StartRoutine(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            foreach (var r in HeadlessPlayer.routines.Where(r => r.owner == this)) r.done = true;
+        }
+
         public void Invoke(string methodName, float time) => HeadlessPlayer.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => HeadlessPlayer.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => HeadlessPlayer.invokes.RemoveAll(i => i.owner == this);

@@ -11,7 +11,7 @@ namespace UnityEngine.Networking
     }
 
     // The request runs to its end inside Send, so the returned operation is already done.
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly string url;
@@ -42,13 +42,15 @@ namespace UnityEngine.Networking
             }
             return new AsyncOperation { isDone = true };
         }
+
+        public void Dispose() { }
     }
 }
 
 namespace UnityEngine
 {
     // A GET that has finished when constructed; the picture is a blank placeholder texture.
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Networking.UnityWebRequest req;
         public WWW(string url)
@@ -60,5 +62,6 @@ namespace UnityEngine
         public override bool keepWaiting => false;
         public string error => req.error;
         public Texture2D texture => new Texture2D(2, 2);
+        public void Dispose() { }
     }
 }

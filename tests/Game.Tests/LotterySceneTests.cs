@@ -173,6 +173,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHistoryPageFieldLeftEmptyIsFoundAmongThePages()
+        {
+            UnityEngine.Headless.HeadlessPlayer.AddScene(9, "lottery-no-history-field", () =>
+            {
+                Scenes.LotteryScene.Build();
+                Scenes.Kit.Set(Find(V + "History").transform.parent.GetComponent<LotteryView>(), "_historyView", null);
+            });
+            Load("lottery-no-history-field");
+            Run("key S", "click " + V + "Home/History");
+            Assert.True(Shown(V + "History"));
+            Assert.False(Shown(V + "Home"));
+        }
+
+        [Fact]
         public void TheRuleButtonShowsTheRulesFromTheStringsTableAndCloseGoesHome()
         {
             Load("lottery");

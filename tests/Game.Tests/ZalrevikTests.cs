@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using RedLottery;
 using UnityEngine;
+using UnityEngine.Headless;
 using Xunit;
 using Zalrevik;
 using Zalrevik.Data;
@@ -51,6 +54,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APageHoldsOnlyItsSlice()
+        {
+            var repository = new DefaultRepositoryFactory().GetRepository<UserQuestRepository>();
+            repository.SaveAll(new[] { Quest(2024060101, 1), Quest(2024060102, 1), Quest(2024060103, 1) });
+
+            Assert.Equal(2, Content(repository.findAll(PageRequest.Of(0, 2))).Count);
+            Assert.Equal(new long[] { 2024060103 }, Content(repository.findAll(PageRequest.Of(1, 2, Direction.ASC, "id"))).Select(q => q.id));
+        }
+
+        private static IList<UserQuest> Content(IPage<UserQuest> page)
+        {
+            return (IList<UserQuest>)typeof(Page<UserQuest>).GetField("_content", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+        }
+
+        [Fact]
+        public void AListTemplateUpdatesAStoredEntityInPlace()
+        {
+            var mappingContext = new MappingContext();
+            var repository = new KeyValueRepository<UserQuest, long>
+            {
+                entityInformation = mappingContext.GetEntityInformation(typeof(UserQuest)),
+                operations = new EnumerableValueTemplate(new List<UserQuest>(), mappingContext)
+            };
+            repository.Save(Quest(2024060101, 1));
+            repository.Save(Quest(2024060101, 2));
+
+            Assert.Equal(2, repository.FindById(2024060101).progress);
+            Assert.Single(repository.FindAll());
+        }
+
+        [Fact]
         public void PlayerPrefsRepositoryReloadsWhatItSaved()
         {
             var saved = new DefaultRepositoryFactory().GetRepository<UserQuestResultRepository>();
@@ -62,6 +96,64 @@ namespace Game.Tests
             Assert.Equal(4, quest.progress);
             Assert.Equal(5, quest.questRoundId);
             Assert.Equal(1, reloaded.Count());
+
+            reloaded.DeleteAll();
+            Assert.Empty(reloaded.FindAll());
+            Assert.Equal(0, new DefaultRepositoryFactory().GetRepository<UserQuestResultRepository>().Count());
+        }
+
+        [Fact]
+        public void StoredDataThatCannotBeReadFailsTheReadAndIsKept()
+        {
+            PlayerPrefs.SetString("RedLottery.UserQuests", "[{\"id\":");
+            var repository = new DefaultRepositoryFactory().GetRepository<UserQuestResultRepository>();
+
+            Assert.ThrowsAny<Exception>(() => repository.FindAll());
+            Assert.Equal("[{\"id\":", PlayerPrefs.GetString("RedLottery.UserQuests"));
+        }
+    }
+
+    public class UIListTests : TestHost
+    {
+        private class Row : MonoBehaviour, Zalrevik.Mui.IItemRenderer
+        {
+            public object data { get; set; }
+        }
+
+        [Fact]
+        public void TheListKeepsItsOwnCopyOfTheItems()
+        {
+            var prefab = HeadlessPlayer.CreatePrefab("Row");
+            prefab.AddComponent<Row>();
+            var list = new GameObject("List").AddComponent<Zalrevik.Mui.UIList>();
+            HeadlessPlayer.SetField(list, "_itemPrefab", prefab);
+
+            var items = new List<string> { "a" };
+            list.ReplaceAll(items);
+            items.Add("b");
+            list.ReplaceAll2(items);
+            Assert.Equal("b", list.transform.GetChild(1).GetComponent<Row>().data);
+
+            list.ReplaceAll(new[] { "x", "y" });
+            list.ReplaceAll2(new[] { "z" });
+            HeadlessPlayer.Frame();
+            Assert.Equal(1, list.transform.childCount);
+        }
+
+        [Fact]
+        public void ALotteryListSetUpWithTheRowTypeNameAloneFillsItsRows()
+        {
+            var prefab = HeadlessPlayer.CreatePrefab("HistoryRow");
+            var row = prefab.AddComponent<HistoryListItemView>();
+            Scenes.Kit.Set(row, "_timeText", Scenes.Kit.Text("Time", prefab));
+            Scenes.Kit.Set(row, "_rewardCashText", Scenes.Kit.Text("Reward", prefab));
+            var list = new GameObject("List").AddComponent<RedLottery.UIList>();
+            Scenes.Kit.Set(list, "_childPrefab", prefab);
+            Scenes.Kit.Set(list, "_itemRendererTypeName", typeof(HistoryListItemView).FullName);
+
+            var quest = new UserQuest { id = 2024060101 };
+            list.ReplaceAll(new[] { quest });
+            Assert.Same(quest, list.transform.GetChild(0).GetComponent<HistoryListItemView>().data);
         }
     }
 

@@ -37,9 +37,13 @@ namespace Zalrevik.Data {
         }
 
         public T Update<T>(object id, T objectToUpdate) {
-            // Appends without removing the older copy, so the list can hold two entries for one
-            // id.
-            _entityValues.Add(objectToUpdate);
+            // Replaces the stored copy with the same id in place; an unknown id is appended.
+            var index = _entityValues.IndexOf(FindById<T>(id));
+            if (index >= 0) {
+                _entityValues[index] = objectToUpdate;
+            } else {
+                _entityValues.Add(objectToUpdate);
+            }
             return objectToUpdate;
         }
 

@@ -134,11 +134,11 @@ namespace Zalrevik.Data {
         }
 
         /// <summary>
-        /// Returns the whole sorted store as the page content with the store count as total; no
-        /// slicing by offset or size.
+        /// Returns the requested slice of the sorted store as the page content, with the store count
+        /// as total.
         /// </summary>
         public IPage<T> findAll(IPageable pageable) {
-            return new Page<T>(FindAll(pageable.sort).ToList(), pageable,
+            return new Page<T>(FindAll(pageable.sort).Skip((int)pageable.offset).Take(pageable.pageSize).ToList(), pageable,
                 operations.Count(entityInformation.GetJavaType()));
         }
     }

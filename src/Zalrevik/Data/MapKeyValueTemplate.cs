@@ -71,8 +71,9 @@ namespace Zalrevik.Data {
         }
 
         public void DeleteAll(Type type) {
-            // Clears every entry whatever the type, and does not notify the listener.
+            // Clears every entry whatever the type, and notifies the listener so the store is saved.
             _entityMap.Clear();
+            listener?.OnAfterWrite(ResolveKeySpace(type), type, mapKeyValueStore);
         }
 
         public T DeleteById<T>(object id, Type type) {

@@ -35,6 +35,9 @@ namespace Zalrevik.Data {
             catch (Exception e) {
                 Debug.LogError($"[{LOG_TAG}] Load Error keySpace:{keyspace} domainType:{domainType}");
                 Debug.LogException(e);
+                // Rethrown like save errors, so no later write replaces the stored data that could
+                // not be read.
+                throw;
             }
 
             // Loaded items are merged into the store by id; entries already present are kept.
@@ -52,7 +55,7 @@ namespace Zalrevik.Data {
             catch (Exception e) {
                 Debug.LogError($"[{LOG_TAG}] save Error keySpace:{keyspace} domainType:{domainType}");
                 Debug.LogException(e);
-                // Rethrown so a failed save reaches the caller, unlike load errors.
+                // Rethrown so a failed save reaches the caller.
                 throw;
             }
         }

@@ -17,7 +17,7 @@ namespace Zalrevik.Data {
         /// Shared instance returned for every empty order list, so callers should not rely on
         /// reference differences.
         /// </summary>
-        private static readonly Sort UNSORTED = By(new List<Order>(0));
+        private static readonly Sort UNSORTED = new Sort(new List<Order>(0));
     
         private readonly IList<Order> orders;
 

@@ -32,7 +32,7 @@ namespace Zalrevik.Mui {
         public void ReplaceAll(IList source) {
 
             RemoveAll();
-            _source = source;
+            _source = new ArrayList(source);
             foreach (var item in source) {
                 var go = Instantiate(_itemPrefab, this.transform);
                 _children.Add(go);

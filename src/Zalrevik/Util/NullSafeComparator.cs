@@ -24,7 +24,7 @@ namespace Zalrevik.Util {
             return this.nonNullComparator.Compare(o1, o2);
         }
 
-        public string ToString() {
+        public override string ToString() {
             return "NullSafeComparator: non-null comparator [" + this.nonNullComparator + "]; " +
                    (this.nullsLow ? "nulls low" : "nulls high");
         }
