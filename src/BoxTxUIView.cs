@@ -201,7 +201,8 @@ public class BoxTxUIView : View
     /// <summary>
     /// The option list is built once from withdrawalOpts. Later calls reuse the existing children
     /// by index and hide the rows past a shorter list, so the option count must not grow between
-    /// calls or the server list and the UI rows fall out of step. Type 0 is a plain option and type 1 shows the new-user badge.
+    /// calls or the server list and the UI rows fall out of step. Type 0 is a plain option and
+    /// type 1 shows the new-user badge.
     /// </summary>
     internal void TriangleItemInfo(RedGift.ScRedGiftBag info)
     {
