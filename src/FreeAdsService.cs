@@ -1,6 +1,6 @@
 using System;
 
-public class FreeAdsService: AdsServiceLike
+public class FreeAdsService: IAdsService
 {
     /// <summary>
     /// Calls the success callback at once without showing anything. placementName is not used.

@@ -16,7 +16,7 @@ namespace RedArena
         public ArenaManager arenaManager { get; set; }
 
         [Inject]
-        public AdsServiceLike adsServiceLike { get; set; }
+        public IAdsService adsService { get; set; }
 
         public override void Execute()
         {
@@ -38,7 +38,7 @@ namespace RedArena
             Debug.LogFormat("[RedArena] OnAddTicketReq.");
             // The ticket is requested only inside the rewarded-ad callback, so skipping the ad
             // sends no request.
-            adsServiceLike.ShowRewarded("RedArena.AddTicket", () =>
+            adsService.ShowRewarded("RedArena.AddTicket", () =>
             {
                 arenaManager.RequestAddTicket();
             });
@@ -47,7 +47,7 @@ namespace RedArena
         private void OnRefreshTargetReq()
         {
             Debug.LogFormat("[RedArena] OnRefreshTargetReq.");
-            adsServiceLike.ShowRewarded("RedArena.RefreshTarget", () =>
+            adsService.ShowRewarded("RedArena.RefreshTarget", () =>
             {
                 arenaManager.RequestRefreshTarget();
             });

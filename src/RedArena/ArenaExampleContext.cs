@@ -20,10 +20,10 @@ namespace RedArena
             
             var zalrevikEnv = Zalrevik.Env.sharedInstance;
             injectionBinder.Bind<Zalrevik.IEnvironment>().ToValue(zalrevikEnv);
-            injectionBinder.Bind<AdsServiceLike>().To<FreeAdsService>();
+            injectionBinder.Bind<IAdsService>().To<FreeAdsService>();
             // Resolving the ad service right away builds it during setup instead of on first
             // injection.
-            injectionBinder.GetInstance<AdsServiceLike>();
+            injectionBinder.GetInstance<IAdsService>();
             injectionBinder.Bind<Model>().ToSingleton();
           
             // Both modules register their bindings on this context, so they must run before

@@ -6,7 +6,7 @@ namespace RedGift
     /// Default listener bound in RedGiftContext; it allows every accept and runs the accept action
     /// immediately.
     /// </summary>
-    public class ExampleRedGiftListener : RedGiftListenerLike
+    public class ExampleRedGiftListener : IRedGiftListener
     {
         private Action _action;
 

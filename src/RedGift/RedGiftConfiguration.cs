@@ -37,9 +37,9 @@ namespace RedGift
             // Resolving the manager here runs Initialize right away. The listener is attached
             // afterwards, so it stays null during Initialize.
             RedGiftManager redGiftManager = injectionBinder.GetInstance<RedGiftManager>();
-            if (injectionBinder.GetBinding<RedGiftListenerLike>() != null)
+            if (injectionBinder.GetBinding<IRedGiftListener>() != null)
             {
-                var instance = injectionBinder.GetInstance<RedGiftListenerLike>();
+                var instance = injectionBinder.GetInstance<IRedGiftListener>();
                 redGiftManager.redGiftListener = instance;
             }
 

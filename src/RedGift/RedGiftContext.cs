@@ -20,7 +20,7 @@ namespace RedGift
             // JSON.
             LitJsonUtils.RegisterCustomImporter();
             // Swap this binding to change how quest-state checks and accept actions are handled.
-            injectionBinder.Bind<RedGiftListenerLike>().To<ExampleRedGiftListener>();
+            injectionBinder.Bind<IRedGiftListener>().To<ExampleRedGiftListener>();
             IEnvironment env = Env.sharedInstance;
             injectionBinder.Bind<IEnvironment>().ToValue(env);
             new RedGiftConfiguration().DoContextConfig(this);

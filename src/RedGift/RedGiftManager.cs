@@ -53,7 +53,7 @@ namespace RedGift {
 
         IDictionary<int, ScRedGiftQuestState> redGiftQuestStates = new Dictionary<int, ScRedGiftQuestState>();
 
-        private RedGiftListenerLike _redGiftListener;
+        private IRedGiftListener _redGiftListener;
         /// <summary>
         /// Timers in seconds of Time.time. The negative starting values make the first OnTick fire
         /// the sign-in check and keep-alive at once, since Time.time starts near 0.
@@ -70,7 +70,7 @@ namespace RedGift {
         private float checkRedGiftLastTime;
         private float refreshGpvGameOptionInterval = 120;
         private float refreshGpvGameOptionLastTime;
-        public RedGiftListenerLike redGiftListener { get => _redGiftListener; set => _redGiftListener = value; }
+        public IRedGiftListener redGiftListener { get => _redGiftListener; set => _redGiftListener = value; }
 
         [PostConstruct]
         public void Initialize()

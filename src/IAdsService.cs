@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Ads service contract for showing rewarded ads.
 /// </summary>
-public interface AdsServiceLike
+public interface IAdsService
 {
     /// <summary>
     /// The callback gets no arguments, so it carries no reward result.
