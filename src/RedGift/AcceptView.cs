@@ -37,7 +37,7 @@ public class AcceptView : RedGiftBaseView {
     protected override void OnViewShow() {
         giveUpButton.gameObject.SetActive(false);
         // Invoke finds the method by name, so renaming ShowGiveUpButton silently breaks the delay.
-        Invoke ("ShowGiveUpButton", 2);
+        Invoke ("ShowGiveUpButton", RedGift.GiveUpButtonShowDelayTime);
     }
 
     private void ShowGiveUpButton() {

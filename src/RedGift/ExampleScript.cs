@@ -10,11 +10,11 @@ namespace RedGift
     /// </summary>
     public class ExampleScript : MonoBehaviour
     {
-        private IEventDispatcher _ctxDispather;
+        private IEventDispatcher _ctxDispatcher;
 
         public void Start()
         {
-            _ctxDispather = StrangeIocUtils.GetContextDispatcher();
+            _ctxDispatcher = StrangeIocUtils.GetContextDispatcher();
         }
 
         public void Update()
@@ -30,25 +30,25 @@ namespace RedGift
         {
             if (Input.GetKeyDown(KeyCode.A))
             {
-                _ctxDispather.Dispatch(RedGiftEvents.BagInfoReq);
+                _ctxDispatcher.Dispatch(RedGiftEvents.BagInfoReq);
                 return;
             }
 
             if (Input.GetKeyDown(KeyCode.S))
             {
-                _ctxDispather.Dispatch(RedGiftEvents.CheckQuestStateReq);
+                _ctxDispatcher.Dispatch(RedGiftEvents.CheckQuestStateReq);
                 return;
             }
 
             if (Input.GetKeyDown(KeyCode.D))
             {
-                _ctxDispather.Dispatch(RedGiftEvents.AcceptOpenReq);
+                _ctxDispatcher.Dispatch(RedGiftEvents.AcceptOpenReq);
                 return;
             }                
 
             if (Input.GetKeyDown(KeyCode.F))
             {
-                _ctxDispather.Dispatch(RedGiftEvents.ExchangeGemOpenReq);
+                _ctxDispatcher.Dispatch(RedGiftEvents.ExchangeGemOpenReq);
                 return;
             }
 

@@ -88,7 +88,7 @@ public class ExchangeGemView : RedGiftBaseView {
         }
         // hbType 3 submits the amount alone; every other type first opens the account input
         // screen.
-        if (redGiftProperties.hbType == 3) {
+        if (redGiftProperties.hbType == RedGift.HbType100wx) {
             contextDispatcher.Dispatch(RedGiftEvents.ExchangeGemOnlyAmountReq, amount);
         } else {
             contextDispatcher.Dispatch(RedGiftEvents.ExchangeInputOpenReq, amount);
@@ -129,13 +129,13 @@ public class ExchangeGemView : RedGiftBaseView {
     /// Builds a rect from anchors times canvas size plus offsets, scaled by scaleFactor; e.g.
     /// canvas 1080x1920, anchors 0..1, zero offsets, scale 0.5 give a 540x960 rect.
     /// </summary>
-    Rect GetRect2(RectTransform a, Canvas b) {
-        Vector2 canvasSize = b.GetComponent<RectTransform>().sizeDelta;
-        float scale = b.scaleFactor;
-        var anchorMin = canvasSize * a.anchorMin;
-        var anchorMax = canvasSize * a.anchorMax;
-        Vector2 leftBottom = (anchorMin) + a.offsetMin;
-        Vector2 rightTop = (anchorMax) + a.offsetMax;
+    Rect GetRect2(RectTransform rectTransform, Canvas canvas) {
+        Vector2 canvasSize = canvas.GetComponent<RectTransform>().sizeDelta;
+        float scale = canvas.scaleFactor;
+        var anchorMin = canvasSize * rectTransform.anchorMin;
+        var anchorMax = canvasSize * rectTransform.anchorMax;
+        Vector2 leftBottom = (anchorMin) + rectTransform.offsetMin;
+        Vector2 rightTop = (anchorMax) + rectTransform.offsetMax;
         leftBottom *= scale;
         rightTop *= scale;
         return new Rect(leftBottom, rightTop - leftBottom);
@@ -161,7 +161,7 @@ public class ExchangeGemView : RedGiftBaseView {
 			var gemOptionGo = Instantiate(OptionPrefab, OptionGroup.transform);
             var optionView = gemOptionGo.GetComponent<GemOptionView>();
 			// Option type 1 is shown with the newbie icon.
-			optionView.SetNewbie(opt.type==1);
+			optionView.SetNewbie(opt.type==RedGift.OptionTypeNewBie);
 			optionView.SetAmount(opt.amount);
 			// Sharing one ToggleGroup keeps at most one option selected, which the submit loop
 			// relies on.

@@ -10,8 +10,8 @@ namespace RedGift {
     /// </summary>
     public class MessageMapping {
         
-        private IDictionary<string, Type> messageCsClassMap = new Dictionary<string, Type>();
-        private IDictionary<Type, string> csMessageMap = new Dictionary<Type, string>();
+        private IDictionary<string, Type> opCodeTypeMap = new Dictionary<string, Type>();
+        private IDictionary<Type, string> typeOpCodeMap = new Dictionary<Type, string>();
     
         /// <summary>
         /// Null arguments are ignored. A duplicate opcode or type only logs a warning, and the
@@ -23,18 +23,18 @@ namespace RedGift {
                 return;
             }
 
-            if (messageCsClassMap.ContainsKey(opCode)) {
+            if (opCodeTypeMap.ContainsKey(opCode)) {
                 Debug.LogWarningFormat("[MessageMapping] AddMapping opCode exists: {0}", opCode);
                 return;
             }
         
-            if (csMessageMap.ContainsKey(messageType)) {
+            if (typeOpCodeMap.ContainsKey(messageType)) {
                 Debug.LogWarningFormat("[MessageMapping] AddMapping messageType exists: {0}", messageType);
                 return;
             }
 
-            messageCsClassMap.Add(opCode, messageType);
-            csMessageMap.Add(messageType, opCode);
+            opCodeTypeMap.Add(opCode, messageType);
+            typeOpCodeMap.Add(messageType, opCode);
         }
 
         /// <summary>
@@ -42,9 +42,9 @@ namespace RedGift {
         /// </summary>
         public string GetMessageOpCode(Type messageType)
         {
-            if (csMessageMap.ContainsKey(messageType))
+            if (typeOpCodeMap.ContainsKey(messageType))
             {
-                return csMessageMap[messageType];
+                return typeOpCodeMap[messageType];
             }
 
             return null;
@@ -55,9 +55,9 @@ namespace RedGift {
         /// </summary>
         public Type GetMessageClass(string opCode)
         {
-            if (messageCsClassMap.ContainsKey(opCode))
+            if (opCodeTypeMap.ContainsKey(opCode))
             {
-                return messageCsClassMap[opCode];
+                return opCodeTypeMap[opCode];
             }
 
             return null;

@@ -11,8 +11,8 @@ namespace RedGift
     /// </summary>
     public class RedGiftCommand: EventCommand
     {
-        private RedGiftWechatManager wechatManager;
-        [Inject] public RedGiftWechatManager _wechatManager {get => wechatManager; set => wechatManager = value;}
+        private RedGiftWechatManager _wechatManager;
+        [Inject] public RedGiftWechatManager wechatManager {get => _wechatManager; set => _wechatManager = value;}
 
         public override void Execute()
         {
@@ -27,7 +27,7 @@ namespace RedGift
         /// </summary>
         private void OnSocialAuthorizeReq(IEvent evt) {
             Debug.LogFormat("[RedGift] OnSocialAuthorizeReq {0}.", evt.data);
-            _wechatManager.Authorize();
+            wechatManager.Authorize();
         }
     }
 }

@@ -39,8 +39,7 @@ namespace RedGift
             RedGiftManager redGiftManager = injectionBinder.GetInstance<RedGiftManager>();
             if (injectionBinder.GetBinding<IRedGiftListener>() != null)
             {
-                var instance = injectionBinder.GetInstance<IRedGiftListener>();
-                redGiftManager.redGiftListener = instance;
+                redGiftManager.redGiftListener = injectionBinder.GetInstance<IRedGiftListener>();
             }
 
             // The manager itself serves as the game-option provider, so the same singleton is
@@ -56,11 +55,11 @@ namespace RedGift
             if (injectionBinder.GetBinding<IEnvironment>() != null)
             {
                 IEnvironment environment = injectionBinder.GetInstance<IEnvironment>();
-                redGiftProperties.hbType = (environment as IPropertyResolver).GetProperty<int>("red-gift.hb-type");
-                redGiftProperties.providerAndroid = (environment as IPropertyResolver).GetProperty("red-gift.provider-android");
-                redGiftProperties.providerIos = (environment as IPropertyResolver).GetProperty("red-gift.provider-ios");
-                redGiftProperties.gpvOptionGameId = (environment as IPropertyResolver).GetProperty("red-gift.gpv-game-id");
-                redGiftProperties.redGiftEnabled = (environment as IPropertyResolver).GetProperty<int>("red-gift.enabled") == 1;
+                redGiftProperties.hbType = environment.GetProperty<int>("red-gift.hb-type");
+                redGiftProperties.providerAndroid = environment.GetProperty("red-gift.provider-android");
+                redGiftProperties.providerIos = environment.GetProperty("red-gift.provider-ios");
+                redGiftProperties.gpvOptionGameId = environment.GetProperty("red-gift.gpv-game-id");
+                redGiftProperties.redGiftEnabled = environment.GetProperty<int>("red-gift.enabled") == 1;
             }
 
             // This always overwrites the hbType read from the environment. The metadata value

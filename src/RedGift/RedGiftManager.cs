@@ -58,8 +58,8 @@ namespace RedGift {
         /// Timers in seconds of Time.time. The negative starting values make the first OnTick fire
         /// the sign-in check and keep-alive at once, since Time.time starts near 0.
         /// </summary>
-        private float checkKeepAliveTime = 5;
-        private float checkKeepAliveLastTime = -3;
+        private float checkSignInInterval = 5;
+        private float checkSignInLastTime = -3;
         private float keepAliveInterval = 60;
         private float keepAliveLastTime = -60;
         private float checkRedGiftInterval = 10;
@@ -102,9 +102,7 @@ namespace RedGift {
         }
 
         private void DoExchangeGem(IEvent evt) {
-            CsRedGiftExchange request = (CsRedGiftExchange) evt.data;
-            
-            messageSender.SendMessage(request);
+            messageSender.SendMessage((CsRedGiftExchange) evt.data);
         }
 
 
@@ -131,13 +129,13 @@ namespace RedGift {
             _redGiftListener?.OnAcceptQuest(() => {
                 //ok
                 //do open
-                OpenRedGift(1);
+                OpenRedGift(RedGift.PacketNormal);
             });
         }
 
         private void DoGiveUp() {
             //重置
-            int type = 1;
+            int type = RedGift.PacketNormal;
             if (redGiftQuestStates.ContainsKey(type)) {
                 ScRedGiftQuestState scRedGiftQuestState = redGiftQuestStates[type];
                 // The state is removed before sending, so a repeated give-up or accept cannot
@@ -209,8 +207,7 @@ namespace RedGift {
         /// on this cache.
         /// </summary>
         private void OnSignInSuccess(IEvent evt) {
-            ScAccountSignInSocial scAccountSignInSocial = (ScAccountSignInSocial)evt.data;
-            signInInfo = scAccountSignInSocial;
+            signInInfo = (ScAccountSignInSocial)evt.data;
             GetBag();
             GetSocialConnections();
         }
@@ -218,7 +215,7 @@ namespace RedGift {
 
         private void OnSocialConnections(IEvent evt) {
             ScAccountGetSocialConnections scAccountGetSocialConnections = (ScAccountGetSocialConnections)evt.data;
-            // A null or connection-less response keeps the previous map, and the "7" lookup still
+            // A null or connection-less response keeps the previous map, and the WeChat lookup still
             // runs against it.
             if (scAccountGetSocialConnections != null && scAccountGetSocialConnections.connections != null) {
                 userSocialConnections.Clear();
@@ -226,26 +223,22 @@ namespace RedGift {
                     userSocialConnections[item.providerId] = item;
                 }
             }
-
-            // "7" is the provider id that RedGiftWechatManager uses when connecting.
-            if (userSocialConnections.ContainsKey("7"))
+            if (userSocialConnections.ContainsKey(RedGift.SocialProviderWechat))
             {
-                PsSocialUserConnection psSocialUserConnection = userSocialConnections["7"];
-                dispatcher.Dispatch(RedGiftEvents.SocialUserConnectionInfo, psSocialUserConnection);
+                dispatcher.Dispatch(RedGiftEvents.SocialUserConnectionInfo, userSocialConnections[RedGift.SocialProviderWechat]);
             }
         }
 
         private void OnSocialConnectResult(IEvent evt) {
-            ScAccountConnectSocial dist = ((ScAccountConnectSocial)evt.data);
-            if (dist.resultCode == 0)
+            ScAccountConnectSocial result = (ScAccountConnectSocial)evt.data;
+            if (result.resultCode == RedGift.ConnectSocialSuccess)
             {
                 GetSocialConnections();
             }
         }
 
         private void OnQuestBag(IEvent evt) {
-            PsRedGiftBag psRedGiftBag = (PsRedGiftBag)evt.data;
-            redGiftBag = psRedGiftBag;
+            redGiftBag = (PsRedGiftBag)evt.data;
         }
 
         private void OnQuestState(IEvent evt) {
@@ -255,8 +248,7 @@ namespace RedGift {
         }
 
         private void OnExchangeHistory(IEvent evt) {
-            ScRedGiftExchangeHistory scRedGiftExchangeHistory = (ScRedGiftExchangeHistory) evt.data;
-            redGiftExchangeHistory = scRedGiftExchangeHistory;
+            redGiftExchangeHistory = (ScRedGiftExchangeHistory) evt.data;
         }
 
         private void OnGpvGameOptions(IEvent evt) {
@@ -273,7 +265,7 @@ namespace RedGift {
             if (Time.time >= checkRedGiftLastTime)
             {
                 checkRedGiftLastTime = Time.time + checkRedGiftInterval;
-                messageSender.CsRedGiftQuestState(1);
+                messageSender.CsRedGiftQuestState(RedGift.PacketNormal);
             }
         }
 
@@ -281,7 +273,7 @@ namespace RedGift {
         /// Does nothing when no state is cached for the type, for example before the first
         /// quest-state response.
         /// </summary>
-        public void OpenRedGift(int type = 1) {
+        public void OpenRedGift(int type = RedGift.PacketNormal) {
             if (redGiftQuestStates.ContainsKey(type)) {
                 ScRedGiftQuestState scRedGiftQuestState = redGiftQuestStates[type];
                 redGiftQuestStates.Remove(type);
@@ -301,8 +293,7 @@ namespace RedGift {
         /// </summary>
         public string GetValue(string key) {
             DoCheckGpvGameOptions();
-            PsGpvGameOption psGpvGameOption = GetGpvGameOption(key);
-            return psGpvGameOption?.value1;
+            return GetGpvGameOption(key)?.value1;
         }
 
     
@@ -367,10 +358,9 @@ namespace RedGift {
         }
 
         /// <summary>
-        /// Despite its name, this periodically refreshes game options, every 120 s and only after
-        /// sign-in.
+        /// Refreshes game options every 120 s, and only after sign-in.
         /// </summary>
-        private void RefreshBalance() {
+        private void CheckRefreshGpvGameOptions() {
             if (Time.time >= refreshGpvGameOptionLastTime && signInInfo != null)
             {
                 refreshGpvGameOptionLastTime = Time.time + refreshGpvGameOptionInterval;
@@ -383,8 +373,8 @@ namespace RedGift {
         /// every 60 s and refreshes options every 120 s.
         /// </summary>
         public void OnTick() {
-            if (Time.time - checkKeepAliveLastTime >= checkKeepAliveTime) {
-                checkKeepAliveLastTime = Time.time;
+            if (Time.time - checkSignInLastTime >= checkSignInInterval) {
+                checkSignInLastTime = Time.time;
                 // A sign-in is requested whenever there is no access token, so it repeats every 5
                 // s until one exists.
                 if (string.IsNullOrWhiteSpace(AccessTokenHolder.accessToken)) {
@@ -397,7 +387,7 @@ namespace RedGift {
                 DoKeepAlive();
             }
             
-            RefreshBalance();
+            CheckRefreshGpvGameOptions();
         }
     }
 }

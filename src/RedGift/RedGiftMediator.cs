@@ -56,11 +56,11 @@ namespace RedGift
             viewGroup.WechatView.Init();
             // Opening the accept view hides the native ad, because the ad is drawn natively over
             // the UI and would cover this view.
-            viewGroup.AcceptView.eventDispatcher.AddListener(RedGiftEvents.ViewShow, OnViewHide); //互斥的界面
+            viewGroup.AcceptView.eventDispatcher.AddListener(RedGiftEvents.ViewShow, HideNativeAd); //互斥的界面
             viewGroup.ExchangeHistoryView.eventDispatcher.AddListener(RedGiftEvents.ViewShow, OnViewExHistoryShow);
             viewGroup.ExchangeHistoryView.eventDispatcher.AddListener(RedGiftEvents.ViewClosing, OnViewExHistoryClose);
-            viewGroup.ExchangeInputView.eventDispatcher.AddListener(RedGiftEvents.ViewShow, OnViewExInputCash);
-            viewGroup.ExchangeInputView.eventDispatcher.AddListener(RedGiftEvents.ViewClosing, OnViewExInputInputCache);
+            viewGroup.ExchangeInputView.eventDispatcher.AddListener(RedGiftEvents.ViewShow, OnViewExInputShow);
+            viewGroup.ExchangeInputView.eventDispatcher.AddListener(RedGiftEvents.ViewClosing, OnViewExInputClose);
             viewGroup.RewardedView.eventDispatcher.AddListener(RedGiftEvents.ViewClosing, OnViewRewardedClose);
             viewGroup.ExchangeGemView.eventDispatcher.AddListener(RedGiftEvents.ViewClosing, OnViewExGemClose);
             
@@ -94,7 +94,7 @@ namespace RedGift
         
         private void OnViewExHistoryShow()
         {
-            OnViewHide();
+            HideNativeAd();
         }
 
         /// <summary>
@@ -106,16 +106,16 @@ namespace RedGift
             viewGroup.ExchangeGemView.ShowNativeAd();
         }
 
-        private void OnViewExInputCash()
+        private void OnViewExInputShow()
         {
-            OnViewHide();
+            HideNativeAd();
         }
 
         /// <summary>
         /// Same as closing history: when the input view closes, the exchange screen's ad slot is
         /// visible again.
         /// </summary>
-        private void OnViewExInputInputCache()
+        private void OnViewExInputClose()
         {
             viewGroup.ExchangeGemView.ShowNativeAd();
         }
@@ -124,13 +124,13 @@ namespace RedGift
         {
             // The ad is hidden first, then the close is forwarded on the shared dispatcher with
             // the view type so other listeners can react.
-            OnViewHide();
+            HideNativeAd();
             dispatcher.Dispatch(RedGiftEvents.ViewClosing, RedGiftViewType.Rewarded);
         }
         
         private void OnViewExGemClose()
         {
-            OnViewHide();
+            HideNativeAd();
             dispatcher.Dispatch(RedGiftEvents.ViewClosing, RedGiftViewType.ExchangeGem);
         }
         
@@ -177,10 +177,10 @@ namespace RedGift
             viewGroup.ExchangeInputView.SetAmount(amount);
             // The native ad is hidden last, because the input view sits on top of the exchange
             // screen and its ad.
-            OnViewHide();
+            HideNativeAd();
         }
 
-        private void OnViewHide()
+        private void HideNativeAd()
         {
             dispatcher.Dispatch(RedGiftEvents.NativeAdHideReq);
         }
@@ -212,9 +212,9 @@ namespace RedGift
         private void OnSocialUserConnectionInfo(IEvent evt)
         {
             var socialUserConnectionInfo = (PsSocialUserConnection)evt.data;
-            // Only the connection whose providerId is "7" updates the WechatView, matching the id
-            // sent by its connect button.
-            if ("7".Equals(socialUserConnectionInfo.providerId))
+            // Only the WeChat connection updates the WechatView, matching the id sent by its connect
+            // button.
+            if (RedGift.SocialProviderWechat.Equals(socialUserConnectionInfo.providerId))
             {
                 viewGroup.WechatView.SetNickname(socialUserConnectionInfo.displayName);
                 viewGroup.WechatView.SetImageUrl(socialUserConnectionInfo.imageUrl);
@@ -226,7 +226,7 @@ namespace RedGift
             var exchangeResult = (ScRedGiftExchange)evt.data;
             // When hbType is 3 only a success notice is shown; the input view stays open and no
             // order details are displayed.
-            if (redGiftProperties.hbType == 3)
+            if (redGiftProperties.hbType == RedGift.HbType100wx)
             {
                 dispatcher.Dispatch(RedGiftEvents.Notice, R.strings.exchange_success);
                 return;
@@ -268,7 +268,7 @@ namespace RedGift
                 return;
             // A stateCode of 0 is the waiting state: it shows the icon and the accept view. Any
             // other code only stops the animation.
-            var isWaiting = info.stateCode == 0;
+            var isWaiting = info.stateCode == RedGift.QuestStateTrue;
             viewGroup.WaitingIcon.SetAnimationPlay(isWaiting);
             if (isWaiting)
             {

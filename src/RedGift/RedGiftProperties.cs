@@ -6,22 +6,22 @@ namespace RedGift
     /// </summary>
     public class RedGiftProperties
     {
-        private int _hbType = 5;
+        private int _hbType = RedGift.DefaultHbType;
     
         public bool clientShow = true;
     
         public bool redGiftEnabled = false;
         public int hbType { get => _hbType; set => _hbType = value; }
-        private string _providerAndroid = "60";
+        private string _providerAndroid = RedGift.ProviderAndroid;
         public string providerAndroid { get => _providerAndroid; set => _providerAndroid = value; }
 
-        private string _providerIos = "61";
+        private string _providerIos = RedGift.ProviderIos;
         public string providerIos { get => _providerIos; set => _providerIos = value; }
 
         private string _ruleFileUrl = "http://cdn.example/notice/notice.html";
         public string ruleFileUrl { get => _ruleFileUrl; set => _ruleFileUrl = value; }
 
-        private string _gpvOptionGameId = "renrerio";
+        private string _gpvOptionGameId = RedGift.GpvOptionGameId;
         public string gpvOptionGameId { get => _gpvOptionGameId; set => _gpvOptionGameId = value; }
         /// <summary>
         /// runtimePlatform and versionName are filled from the running app, not from the

@@ -21,7 +21,7 @@ namespace RedGift
         private IWechatClient wechatClient;
         private WechatListener wechatListener;
 
-        private WechatResponse wechatAuthorize;
+        private WechatResponse wechatAccessToken;
         private WechatResponse wechatUserInfo;
 
         [PostConstruct]
@@ -76,7 +76,7 @@ namespace RedGift
 
                 // The token response is stored because OnUserInfo reads accessToken and
                 // refreshToken from it later.
-                _wechatManager.wechatAuthorize = response;
+                _wechatManager.wechatAccessToken = response;
                 
                 _wechatManager.wechatClient.GetUserInfo(response.accessToken, response.openid);
             }
@@ -93,11 +93,9 @@ namespace RedGift
                 _wechatManager.wechatUserInfo = response;
             
                 CsAccountConnectSocial request = new CsAccountConnectSocial();
-                // The provider id must match the "7" that RedGiftManager looks up in the
-                // connection list.
-                request.providerId = "7";
-                request.accessToken = _wechatManager.wechatAuthorize.accessToken;
-                request.refreshToken =_wechatManager.wechatAuthorize.refreshToken;
+                request.providerId = RedGift.SocialProviderWechat;
+                request.accessToken = _wechatManager.wechatAccessToken.accessToken;
+                request.refreshToken =_wechatManager.wechatAccessToken.refreshToken;
                 request.providerUserId = _wechatManager.wechatUserInfo.openid;
                 request.nickname = _wechatManager.wechatUserInfo.nickname;
                 request.imageUrl = _wechatManager.wechatUserInfo.headimgurl;

@@ -8,20 +8,20 @@ namespace RedGift
 {
     /// <summary>
     /// Shows the linked social account's nickname and avatar, and asks the context to start
-    /// authorisation for provider "7".
+    /// authorisation for the WeChat provider.
     /// </summary>
     public class RedGiftWechatView : RedGiftBaseView
     {
         public Button ConnectButton;
         public Image HeadImage;
         public Text NicknameText;
-        private IEventDispatcher _ctxDispather;
+        private IEventDispatcher _ctxDispatcher;
         
         [Inject(ContextKeys.CONTEXT_DISPATCHER)]
         public IEventDispatcher contextDispatcher
         {
-            get { return _ctxDispather; }
-            set { _ctxDispather = value; }
+            get { return _ctxDispatcher; }
+            set { _ctxDispatcher = value; }
         }
 
         public void Init()
@@ -31,7 +31,7 @@ namespace RedGift
 
         private void ConnectButtonClick()
         {
-            contextDispatcher.Dispatch(RedGiftEvents.SocialAuthorizeReq, "7");     
+            contextDispatcher.Dispatch(RedGiftEvents.SocialAuthorizeReq, RedGift.SocialProviderWechat);     
         }
 
         public void SetImageUrl(string imageUrl)
@@ -45,19 +45,19 @@ namespace RedGift
 
         private IEnumerator LoadSpriteCoroutine(string imageUrl)
         {
-            WWW scriptDownload = new WWW(imageUrl);
+            WWW imageDownload = new WWW(imageUrl);
 
-            yield return scriptDownload;
+            yield return imageDownload;
 
             // On a download error the previous sprite is kept.
-            if (scriptDownload.isDone && string.IsNullOrEmpty(scriptDownload.error))
+            if (imageDownload.isDone && string.IsNullOrEmpty(imageDownload.error))
             {
-                Texture2D texture = scriptDownload.texture;
+                Texture2D texture = imageDownload.texture;
                 // The pivot is at the centre and the sprite covers the whole downloaded texture.
                 Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 HeadImage.sprite = sprite;
             }
-            scriptDownload.Dispose();
+            imageDownload.Dispose();
         }
         
 

@@ -117,18 +117,18 @@ namespace RedGift
 			productMessage.redPacketType = type;
 			// Types 1 and 2 both send a param of 100; any other type leaves the param at its
 			// default, and the paramNumber argument is never read.
-			if (type == 1)
+			if (type == RedGift.PacketNormal)
 			{
 				productMessage.redPacketParam = 100;
 			}
-			else if (type == 2)
+			else if (type == RedGift.PacketOnline)
 			{
 				productMessage.redPacketParam = 100;
 			}
 	        httpService.SendMessage(productMessage);
         }
 		
-        public void CsRedGiftOpenReward(string token, int give = 0)
+        public void CsRedGiftOpenReward(string token, int giveUpFlag = 0)
         {
 	        if (string.IsNullOrEmpty(AccessTokenHolder.accessToken))
 	        {
@@ -136,8 +136,7 @@ namespace RedGift
 	        }
 			var productMessage = new CsRedGiftOpenReward();
 			productMessage.redPacketToken = token;
-			// giveUpFlag carries the give argument unchanged; it defaults to 0.
-			productMessage.giveUpFlag = give;
+			productMessage.giveUpFlag = giveUpFlag;
 	        httpService.SendMessage(productMessage);
         }
 

@@ -18,13 +18,13 @@ namespace RedGift
         public Text BalanceAmountText; //钱包余额额度
         public GameObject NativeAd;
         
-        private IEventDispatcher _ctxDispather;
+        private IEventDispatcher _ctxDispatcher;
 
         [Inject(ContextKeys.CONTEXT_DISPATCHER)]
         public IEventDispatcher contextDispatcher
         {
-            get { return _ctxDispather; }
-            set { _ctxDispather = value; }
+            get { return _ctxDispatcher; }
+            set { _ctxDispatcher = value; }
         }
 
         public void Init()

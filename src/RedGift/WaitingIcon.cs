@@ -14,13 +14,13 @@ namespace RedGift
         public Animation Animation;
         public Button Button;
         
-        private IEventDispatcher _ctxDispather;
+        private IEventDispatcher _ctxDispatcher;
 
         [Inject(ContextKeys.CONTEXT_DISPATCHER)]
         public IEventDispatcher contextDispatcher
         {
-            get { return _ctxDispather; }
-            set { _ctxDispather = value; }
+            get { return _ctxDispatcher; }
+            set { _ctxDispatcher = value; }
         }
         
         public void Init()

@@ -11,12 +11,12 @@ namespace RedLottery
 	/// </summary>
 	public class ArenaExampleScript : MonoBehaviour
 	{
-		private IEventDispatcher _ctxDispather;
+		private IEventDispatcher _ctxDispatcher;
 		private RedGift.RedGiftManager _redGiftManager;
 		
 		public void Start()
 		{
-			_ctxDispather = StrangeIocUtils.GetContextDispatcher();
+			_ctxDispatcher = StrangeIocUtils.GetContextDispatcher();
 			_redGiftManager = StrangeIocUtils.GetInstance<RedGift.RedGiftManager>();
 			InvokeRepeating(nameof(OnTick), 1, 1);
 		}
@@ -37,16 +37,16 @@ namespace RedLottery
 			// dispatch.
 			if (Input.GetKeyDown(KeyCode.A))
 			{
-				_ctxDispather.Dispatch(RedArena.ArenaEventType.HomeOpenReq);
+				_ctxDispatcher.Dispatch(RedArena.ArenaEventType.HomeOpenReq);
 			}
 			
 			if (Input.GetKeyDown(KeyCode.Alpha3)) //心跳
 			{
-				_ctxDispather.Dispatch(RedArena.ArenaEventType.CheckHeartBeatReq);
+				_ctxDispatcher.Dispatch(RedArena.ArenaEventType.CheckHeartBeatReq);
 			}
 			if (Input.GetKeyDown(KeyCode.Alpha1)) //进攻次数恢复
 			{ 
-				_ctxDispather.Dispatch(RedArena.ArenaEventType.AddTicketReq);
+				_ctxDispatcher.Dispatch(RedArena.ArenaEventType.AddTicketReq);
 			}
 			if (Input.GetKeyDown(KeyCode.Alpha0)) //测试过天，刷新相关数据
 			{
@@ -59,11 +59,11 @@ namespace RedLottery
 			if (Input.GetKeyDown(KeyCode.R)) //测试最后一次进攻消息发起 失败
 			{
 				var amInfo = new RedArena.ArenaMemberInfo(new RedArena.PsArenaRecordEntry(){state = 1});
-				_ctxDispather.Dispatch(RedArena.ArenaEventType.AttackResult, amInfo);
+				_ctxDispatcher.Dispatch(RedArena.ArenaEventType.AttackResult, amInfo);
 			}
 			if (Input.GetKeyDown(KeyCode.S)) //测试竞猜打开
 			{
-				_ctxDispather.Dispatch(RedArena.ArenaEventType.OpenGuessingGame);
+				_ctxDispatcher.Dispatch(RedArena.ArenaEventType.OpenGuessingGame);
 			}
 		}
 	}
