@@ -16,12 +16,12 @@ namespace RedArena
         private List<ArenaMemberInfo> _defenseRecords;
         private List<ArenaMemberInfo> _attackRecords;
 
-        public ArenaInfo(PsArena OptArena)
+        public ArenaInfo(PsArena arena)
         {
-            _source = OptArena;
-            _targetUsers = toInfoList(OptArena.targetUsers);
-            _defenseRecords = toInfoList(OptArena.defenseRecords);
-            _attackRecords = toInfoList(OptArena.attackRecords);
+            _source = arena;
+            _targetUsers = toInfoList(arena.targetUsers);
+            _defenseRecords = toInfoList(arena.defenseRecords);
+            _attackRecords = toInfoList(arena.attackRecords);
         }
         
         public PsArena source { get { return _source; } }

@@ -163,8 +163,8 @@ namespace RedArena
 
             var result = ((ArenaMemberInfo)evt.data).source;
             
-            // A state of 1 means the attack was won; any other value is a loss.
-            var isWin = result.state == 1;
+            // Any state other than a win is a loss.
+            var isWin = result.state == ArenaConsts.MemberStateWin;
 
             TryOpenView (arenaView.guessingGameView, false);
             arenaView.guessingGameView.StartNewGame (isWin);

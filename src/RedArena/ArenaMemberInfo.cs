@@ -9,9 +9,9 @@ namespace RedArena
     {
         private PsArenaRecordEntry _source;
         
-        public ArenaMemberInfo(PsArenaRecordEntry kvsArenaRecordEntry)
+        public ArenaMemberInfo(PsArenaRecordEntry entry)
         {
-            _source = kvsArenaRecordEntry;
+            _source = entry;
         }
 
         public string displayUsername

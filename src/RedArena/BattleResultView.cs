@@ -16,13 +16,13 @@ namespace RedArena
         {
             _closeButton.onClick.AddListener (OnCloseButtonClick);
             // Starts in the loss state with a zero amount until a real result arrives.
-            SetAmount(2, 0);
+            SetAmount(ArenaConsts.MemberStateLoss, 0);
         }
 
         public void SetAmount(int state, object amount)
         {
-            // Only state 1 shows the win group; every other state shows loss.
-            bool isWin = state == 1;
+            // Only the win state shows the win group; every other state shows loss.
+            bool isWin = state == ArenaConsts.MemberStateWin;
             _winGroup.SetActive(isWin);
             _lossGroup.SetActive(!isWin);
             // F prints two decimals, so 1.5 shows as "+1.50元"; a non-numeric amount prints

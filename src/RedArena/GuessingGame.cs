@@ -16,7 +16,7 @@ namespace RedArena
         /// <summary>
         /// Each selection has a 30% chance to draw, which starts another round.
         /// </summary>
-        public float drawChance = 0.3f;
+        public float drawChance = ArenaProperties.GuessingDrawChance;
 
         public int attackResultInt
         {

@@ -31,7 +31,7 @@ namespace RedArena
         {
             if (_attackButton != null)
             {
-                _attackButton.onClick.AddListener(OnGetGiftBtn);
+                _attackButton.onClick.AddListener(OnAttackButtonClick);
             }
         }
 
@@ -75,7 +75,7 @@ namespace RedArena
             }
         }
 
-        private void OnGetGiftBtn()
+        private void OnAttackButtonClick()
         {
             // The payload order is record type then member id; listeners of AttackReq read the
             // array by position.

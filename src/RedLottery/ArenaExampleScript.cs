@@ -50,16 +50,16 @@ namespace RedLottery
 			}
 			if (Input.GetKeyDown(KeyCode.Alpha0)) //测试过天，刷新相关数据
 			{
-				var ads =  StrangeIocUtils.GetInstance<RedArena.ArenaDataStore>();
+				var dataStore =  StrangeIocUtils.GetInstance<RedArena.ArenaDataStore>();
 				// Setting the ready time to MinValue makes any time comparison treat the ticket
 				// refresh as already due.
-				ads.addTicketReadyTime = DateTime.MinValue;
-				ads.lastNoticeRecordId = null;
+				dataStore.addTicketReadyTime = DateTime.MinValue;
+				dataStore.lastNoticeRecordId = null;
 			}
 			if (Input.GetKeyDown(KeyCode.R)) //测试最后一次进攻消息发起 失败
 			{
-				var amInfo = new RedArena.ArenaMemberInfo(new RedArena.PsArenaRecordEntry(){state = 1});
-				_ctxDispatcher.Dispatch(RedArena.ArenaEventType.AttackResult, amInfo);
+				var memberInfo = new RedArena.ArenaMemberInfo(new RedArena.PsArenaRecordEntry(){state = RedArena.ArenaConsts.MemberStateWin});
+				_ctxDispatcher.Dispatch(RedArena.ArenaEventType.AttackResult, memberInfo);
 			}
 			if (Input.GetKeyDown(KeyCode.S)) //测试竞猜打开
 			{

@@ -39,13 +39,13 @@ namespace RedLottery
 		{
 			Type repoType = typeof(R);
 			//Finding generic type of IRepository<,>
-			Type tKeyType = typeof(IRepository<,>);
+			Type repositoryInterfaceType = typeof(IRepository<,>);
 			Type entityType = null;
 			Type keyType = null;
 			// The interface is matched by namespace plus name, so any closed IRepository<,>
 			// matches; if several match, the last one wins.
 			foreach (var s in repoType.GetInterfaces())
-				if (s.Namespace + s.Name == tKeyType.Namespace + tKeyType.Name)
+				if (s.Namespace + s.Name == repositoryInterfaceType.Namespace + repositoryInterfaceType.Name)
 				{
 					entityType = s.GetGenericArguments()[0];
 					keyType = s.GetGenericArguments()[1];
@@ -79,7 +79,7 @@ namespace RedLottery
 				IEntityInformation entityInfo = mappingContext.GetEntityInformation(entityType);
 				// Rows are keyed by the id from the mapping context; what happens with duplicate
 				// ids depends on CollectionUtils.ToMap.
-				MapKeyValueTemplate template = new MapKeyValueTemplate(CollectionUtils.ToMap((System.Collections.IEnumerable) collection, 
+				MapKeyValueTemplate template = new MapKeyValueTemplate(CollectionUtils.ToMap(collection, 
 					x => entityInfo.GetId(x), x => x, keyType, entityType), mappingContext, null);
 				// R must have a writable public property named "operations"; otherwise GetProperty
 				// returns null and this throws.
@@ -103,7 +103,7 @@ namespace RedLottery
 
 		private JsonData getResource(string resourceLocation, string keySpace)
 		{
-			JsonData keySpaceContent = null;
+			JsonData resourceContent = null;
 			// Each file is loaded and parsed once; later key spaces from the same file reuse the
 			// cached JsonData.
 			if (!resourceCaches.ContainsKey(resourceLocation))
@@ -115,19 +115,19 @@ namespace RedLottery
 					// path.
 					throw new System.ArgumentException("resource not found error " + resourceLocation);
 				}
-				keySpaceContent = JsonMapper.ToObject(resource.ToString());
-				resourceCaches[resourceLocation] = keySpaceContent;
+				resourceContent = JsonMapper.ToObject(resource.ToString());
+				resourceCaches[resourceLocation] = resourceContent;
 			}
 			else
 			{
-				keySpaceContent = resourceCaches[resourceLocation];
+				resourceContent = resourceCaches[resourceLocation];
 			}
 			// The root JSON value must be an object that contains keySpace.
-			if (!keySpaceContent.ContainsKey(keySpace))
+			if (!resourceContent.ContainsKey(keySpace))
 			{
 				throw new System.ArgumentException("keySpace not found error " + keySpace);
 			}
-			return keySpaceContent[keySpace];
+			return resourceContent[keySpace];
 		}
 	}
 }

@@ -90,7 +90,7 @@ namespace RedLottery
                     foreach (var roundId in roundIds)
                     {
                         var round = roundRepository.FindById(roundId);
-                        var userQuest3 = new UserQuest
+                        var userQuest = new UserQuest
                         {
                             id = UserQuest.GenerateId(questDate, round.id),
                             roundDef = round,
@@ -99,13 +99,13 @@ namespace RedLottery
                             questBeginTime = DateUtils.AddTimePart(questDate, round.beginTimePart, "HH:mm"),
                             questEndTime = DateUtils.AddTimePart(questDate, round.endTimePart, "HH:mm")
                         };
-                        repository.Save(userQuest3);
+                        repository.Save(userQuest);
                     }
                 }
                 {
                     var questDate = DateTime.ParseExact("2020-01-01", "yyyy-MM-dd", null);
                     var round = roundRepository.FindById(1);
-                    var userQuest3 = new UserQuest
+                    var round1Quest = new UserQuest
                     {
                         id = UserQuest.GenerateId(questDate, round.id),
                         roundDef = round,
@@ -114,10 +114,10 @@ namespace RedLottery
                         questBeginTime = DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", questDate, round.beginTimePart), "yyyy-MM-dd HH:mm", null),
                         questEndTime = DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", questDate, round.endTimePart), "yyyy-MM-dd HH:mm", null)
                     };
-                    repository.Save(userQuest3);
+                    repository.Save(round1Quest);
                     
                     round = roundRepository.FindById(2);
-                    var userQuest4 = new UserQuest
+                    var round2Quest = new UserQuest
                     {
                         id = UserQuest.GenerateId(questDate, round.id),
                         roundDef = round,
@@ -126,10 +126,10 @@ namespace RedLottery
                         questBeginTime = DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", questDate, round.beginTimePart), "yyyy-MM-dd HH:mm", null),
                         questEndTime = DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", questDate, round.endTimePart), "yyyy-MM-dd HH:mm", null)
                     };
-                    repository.Save(userQuest4);
+                    repository.Save(round2Quest);
                     
                     round = roundRepository.FindById(3);
-                    var userQuest6 = new UserQuest
+                    var round3Quest = new UserQuest
                     {
                         id = UserQuest.GenerateId(questDate, round.id),
                         roundDef = round,
@@ -139,7 +139,7 @@ namespace RedLottery
                         questBeginTime = DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", questDate, round.beginTimePart), "yyyy-MM-dd HH:mm", null),
                         questEndTime = DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", questDate, round.endTimePart), "yyyy-MM-dd HH:mm", null)
                     };
-                    repository.Save(userQuest6);
+                    repository.Save(round3Quest);
                 }
             }
         }

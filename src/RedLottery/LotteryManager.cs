@@ -148,20 +148,20 @@ namespace RedLottery
 		private IList<WinningUser> _GenerateWinningUsers()
 		{
 			// Seeding with the date yields the same list all day and a new one each day.
-			var seed = new System.Random(int.Parse(DateTime.Now.ToString("yyyyMMdd")));
+			var random = new System.Random(int.Parse(DateTime.Now.ToString("yyyyMMdd")));
 			var randomPhoneBase = 5010055;
-			var randomPhoneEntrod = randomPhoneBase + 500000;
-			var qaDefs = roundDefRepository.FindAll().ToList();
+			var randomPhoneEnd = randomPhoneBase + 500000;
+			var roundDefs = roundDefRepository.FindAll().ToList();
 			var phones = new List<int>();
 			var result = new List<WinningUser>();
 			// Duplicate draws are skipped rather than redrawn, so the list can be shorter than
 			// ten.
 			for (int i = 0; i < _totalWinningUsers; i++)
 			{
-				var phone = seed.Next(randomPhoneBase, randomPhoneEntrod);
+				var phone = random.Next(randomPhoneBase, randomPhoneEnd);
 				// Each draw also consumes a value from the generator, so reordering these calls
 				// changes the whole list.
-				var def = qaDefs[seed.Next(qaDefs.Count)];
+				var def = roundDefs[random.Next(roundDefs.Count)];
 				if (!phones.Contains(phone))
 				{
 					phones.Add(phone);
@@ -184,9 +184,9 @@ namespace RedLottery
 			// day's rounds.
 			_GetTodayUserQuestList();
 			// Overlapping rounds would make the pick ambiguous; only the first match is returned.
-			var userQA = userQuestRepository.FindOne(it => it.IsInRunningTimeNow);
-			UnityEngine.Debug.Log(string.Format("[{0}] FindNowRunningQuest {1}", _tag, userQA));
-			return userQA;
+			var runningQuest = userQuestRepository.FindOne(it => it.IsInRunningTimeNow);
+			UnityEngine.Debug.Log(string.Format("[{0}] FindNowRunningQuest {1}", _tag, runningQuest));
+			return runningQuest;
 		}
 
 		/// <summary>
@@ -198,8 +198,6 @@ namespace RedLottery
 			// count can stay above 32.
 			if (userQuestResultRepository.Count() > 32) // 最大保留32条结果
 			{
-				var today = DateTime.Today;
-				var tomorrow = DateTime.Today.AddDays(1);
 				ISet<UserQuest> willDeleteRecords = new HashSet<UserQuest>();
 
 				CollectionUtils.AddAll(willDeleteRecords,
@@ -218,14 +216,14 @@ namespace RedLottery
 		/// <returns></returns>
 		private IList<UserQuest> _GetTodayUserQuestList()
 		{
-			var now = DateTime.Today;
+			var today = DateTime.Today;
 			var roundDefs = roundDefRepository.FindAll();
 			IList<UserQuest> result = new List<UserQuest>();
 			foreach (var r in roundDefs)
 			{
 				// Looks up stored progress for today's round; rounds with none get a fresh record
 				// stamped with today's times.
-				var id = UserQuest.GenerateId(now, r.id);
+				var id = UserQuest.GenerateId(today, r.id);
 				var userQuest = userQuestResultRepository.FindById(id);
 				UserQuest res;
 				if (userQuest != null)
@@ -236,9 +234,9 @@ namespace RedLottery
 				{
 					res = new UserQuest();
 					res.id = id;
-					res.questDate = now;
-					res.questBeginTime = DateUtils.AddTimePart(now, r.beginTimePart, "HH:mm");
-					res.questEndTime = DateUtils.AddTimePart(now, r.endTimePart, "HH:mm");
+					res.questDate = today;
+					res.questBeginTime = DateUtils.AddTimePart(today, r.beginTimePart, "HH:mm");
+					res.questEndTime = DateUtils.AddTimePart(today, r.endTimePart, "HH:mm");
 				}
 
 				// Definitions are not persisted, so a stored record needs it attached again.
@@ -259,10 +257,8 @@ namespace RedLottery
 				return;
 			}
 
-			DateTime now = DateTime.Now;
 			// A round since removed from config yields a null definition and round id 0.
-			var def = roundDefRepository.FindById(q.questRoundId);
-			q.roundDef = def;
+			q.roundDef = roundDefRepository.FindById(q.questRoundId);
 		}
 
 		/// <summary>

@@ -34,7 +34,7 @@ namespace RedLottery {
 
 			// With no argument, every registered page is closed, so the lottery starts fully
 			// hidden.
-			lotteryViewSetup();
+			CloseOtherViews();
 
 			dispatcher.AddListener (LotteryEventType.WelcomeOpenReq, OnWelcomeOpenReq);
 			dispatcher.AddListener (LotteryEventType.HomeOpenReq, OnHomeOpenReq);
@@ -98,13 +98,13 @@ namespace RedLottery {
 		/// </summary>
 		private void OpenViewAndCloseOtherView (LotteryBaseView view) {
 			view.Open ();
-			lotteryViewSetup (view);
+			CloseOtherViews (view);
 		}
 
 		/// <summary>
 		/// Closes every registered page except curr; null entries are skipped.
 		/// </summary>
-		private void lotteryViewSetup(Component curr = null)
+		private void CloseOtherViews(Component curr = null)
 		{
 			foreach (LotteryBaseView view in this.lotteryBaseViews) {
 				if (view != curr && view != null) {

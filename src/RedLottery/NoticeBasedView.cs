@@ -38,7 +38,7 @@ namespace RedLottery {
 				_winningUsers = value;
 				// A new list restarts the ticker at its first entry at once instead of waiting for
 				// the next timer tick.
-				_userRecordsIdx = -1;
+				_winningUserIdx = -1;
 				ShowNextNotice ();
 			}
 		}
@@ -50,14 +50,14 @@ namespace RedLottery {
 		}
 
 		public void HideAndShowNextNotice () {
-			RectTransform _noticeRectTransform = noticeText.GetComponent<RectTransform> ();
-			CanvasGroup _noticeCanvasGroup = noticeText.GetComponent<CanvasGroup> ();
+			RectTransform noticeRectTransform = noticeText.GetComponent<RectTransform> ();
+			CanvasGroup noticeCanvasGroup = noticeText.GetComponent<CanvasGroup> ();
 
 			var sequence = DOTween.Sequence ();
 			// Both tweens wait 1.5 seconds, then slide up to 71 and fade out over 0.5 seconds; the
 			// next notice is shown after that.
-			sequence.Insert (0, _noticeRectTransform.DOAnchorPosY (71.0f, 0.5f).SetDelay (1.5f));
-			sequence.Insert (0, _noticeCanvasGroup.DOFade (0.0f, 0.5f).SetDelay (1.5f));
+			sequence.Insert (0, noticeRectTransform.DOAnchorPosY (71.0f, 0.5f).SetDelay (1.5f));
+			sequence.Insert (0, noticeCanvasGroup.DOFade (0.0f, 0.5f).SetDelay (1.5f));
 			sequence.AppendCallback (ShowNextNotice);
 			sequence.Play ();
 		}
@@ -69,19 +69,19 @@ namespace RedLottery {
 
 			// Wraps back to the first winner after the last one, and also covers a list that
 			// shrank.
-			if (_userRecordsIdx < 0 || _userRecordsIdx > _winningUsers.Count - 1) {
-				_userRecordsIdx = 0;
+			if (_winningUserIdx < 0 || _winningUserIdx > _winningUsers.Count - 1) {
+				_winningUserIdx = 0;
 			}
 
-			var winningUser = _winningUsers[_userRecordsIdx];
-			_userRecordsIdx++;
+			var winningUser = _winningUsers[_winningUserIdx];
+			_winningUserIdx++;
 			string format = "恭喜<color='#ffe74b'>{0}</color>获得<color='#ffe74b'>{1}元红包</color>";
 			var uid = GetDisplayUserId (winningUser.userId);
 			string message = string.Format (format, uid, winningUser.questRewardAmount);
 
-			var _noticeCanvasGroup = noticeText.GetComponent<CanvasGroup> ();
+			var noticeCanvasGroup = noticeText.GetComponent<CanvasGroup> ();
 
-			_noticeCanvasGroup.alpha = 1.0f;
+			noticeCanvasGroup.alpha = 1.0f;
 			noticeText.text = message;
 			// The new notice starts 71 below its rest position and slides up to 0, mirroring the
 			// 71 it slid up to when hiding.
@@ -124,6 +124,6 @@ namespace RedLottery {
 			}
 
 		}
-		int _userRecordsIdx = -1;
+		int _winningUserIdx = -1;
 	}
 }

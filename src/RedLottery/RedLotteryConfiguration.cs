@@ -25,11 +25,11 @@ namespace RedLottery
 			injectionBinder.Bind<LotteryProperties>().ToSingleton();
 
 			// Setup repositories
-			var def = GetGameDefRepositoryFactory();
+			var defRepositoryFactory = GetGameDefRepositoryFactory();
 			// Definition tables are read-only config loaded once from the lottery metadata
 			// resource.
-			injectionBinder.Bind<NpcDefRepository>().ToValue(def.GetRepository<NpcDefRepository>()).ToSingleton();
-			injectionBinder.Bind<RoundDefRepository>().ToValue(def.GetRepository<RoundDefRepository>()).ToSingleton();
+			injectionBinder.Bind<NpcDefRepository>().ToValue(defRepositoryFactory.GetRepository<NpcDefRepository>()).ToSingleton();
+			injectionBinder.Bind<RoundDefRepository>().ToValue(defRepositoryFactory.GetRepository<RoundDefRepository>()).ToSingleton();
 
 			var factory = new Zalrevik.Data.DefaultRepositoryFactory();
 			// The first call's result is discarded; the bindings below fetch their own instances.

@@ -223,12 +223,11 @@ namespace RedLottery
 
 		private RoundDef _roundDef;
 
-		public static long GenerateId(DateTime now, int roundId)
+		public static long GenerateId(DateTime date, int roundId)
 		{
 			// For example round 3 on a day gives "yyyyMMdd" then "03", such as 2024060103; a round
 			// id above 99 adds a digit and breaks the fixed width.
-			var id = long.Parse(now.ToString("yyyyMMdd") + roundId.ToString().PadLeft(2, '0'));
-			return id;
+			return long.Parse(date.ToString("yyyyMMdd") + roundId.ToString().PadLeft(2, '0'));
 		}
 
 
