@@ -67,7 +67,7 @@ namespace RedArena
 
         public void SetTargetUsers(IList results)
         {
-            _targetUserList.ReplaceAll2(results);
+            _targetUserList.ReplaceAllInPlace(results);
         }
         public void SetDefenseRecords(IList results)
         {
@@ -80,7 +80,7 @@ namespace RedArena
                     defenseRecordList.Add((ArenaMemberInfo)results[i]);
                 }
             }
-            _defenseRecordList.ReplaceAll2(defenseRecordList);
+            _defenseRecordList.ReplaceAllInPlace(defenseRecordList);
             // Empty text is shown for both a null and an empty list.
             bool isEmpty = results == null || results.Count == 0;
             _emptyDefenseText.SetActive(isEmpty);

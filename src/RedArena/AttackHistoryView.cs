@@ -26,7 +26,7 @@ namespace RedArena
 
         public void SetAttackRecords(IList results)
         {
-            _attackRecordList.ReplaceAll2(results);
+            _attackRecordList.ReplaceAllInPlace(results);
         }
 
         /// <summary>

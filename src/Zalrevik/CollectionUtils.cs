@@ -58,8 +58,7 @@ namespace Zalrevik {
             Array array = Array.CreateInstance(type, collection.Count);
             int i = 0;
             foreach (T item in collection) {
-                object value = item;
-                array.SetValue(ConvertUtils.ConvertTo(value, type), i++);
+                array.SetValue(ConvertUtils.ConvertTo(item, type), i++);
             }
             return (T[])array;
         }

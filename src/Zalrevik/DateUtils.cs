@@ -25,8 +25,7 @@ namespace Zalrevik {
 
 
         public static DateTime FromTimeMillis(long timeMillis) {
-            long d = TimeSpan.TicksPerMillisecond;
-            return new DateTime(GMTBase.Ticks + timeMillis * d, DateTimeKind.Utc);
+            return new DateTime(GMTBase.Ticks + timeMillis * TimeSpan.TicksPerMillisecond, DateTimeKind.Utc);
         }
 
         public static bool IsToday(long timeMillis) {
@@ -38,8 +37,8 @@ namespace Zalrevik {
             return (dt.Year == now.Year && dt.Month == now.Month && dt.Day == now.Day);
         }
 
-        public static DateTime AddTimePart(DateTime day, string tp, string format) {
-            return DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", day, tp), "yyyy-MM-dd " + format, null);
+        public static DateTime AddTimePart(DateTime day, string timePart, string format) {
+            return DateTime.ParseExact(string.Format("{0:yyyy-MM-dd} {1}", day, timePart), "yyyy-MM-dd " + format, null);
 
         }
 

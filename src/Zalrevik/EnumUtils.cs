@@ -41,9 +41,9 @@ namespace Zalrevik {
                     return true;
                 }
             } else {
-                TEnum ignoreCase;
-                if (Enum.TryParse(str, true, out ignoreCase)) {
-                    enumValue = ignoreCase;
+                TEnum parsed;
+                if (Enum.TryParse(str, true, out parsed)) {
+                    enumValue = parsed;
                     return true;
                 }
             }

@@ -89,8 +89,8 @@ namespace Zalrevik {
                 foreach (var p in _activeProfiles) {
                     // Each profile needs its own Config/App-<profile> asset. If one is missing,
                     // Resources.Load returns null and the load throws.
-                    var d = _loadAsDictionary(prefix + p);
-                    e.propertySources.AddFirst(new MapPropertySource(p, d));
+                    var profileDict = _loadAsDictionary(prefix + p);
+                    e.propertySources.AddFirst(new MapPropertySource(p, profileDict));
                 }
             }
             
@@ -103,10 +103,10 @@ namespace Zalrevik {
 
         private static IDictionary _loadAsDictionary(string path) {
             // Every value is kept as its JsonData text, so lookups only ever see strings.
-            var d = JsonMapper.ToObject(((Resources.Load(path) as TextAsset)).ToString());
+            var json = JsonMapper.ToObject(((Resources.Load(path) as TextAsset)).ToString());
             IDictionary config = new Dictionary<string, string>();
-            foreach (var key in d.Keys) {
-                config[key] = d[key].ToString();
+            foreach (var key in json.Keys) {
+                config[key] = json[key].ToString();
             }
 
             return config;
@@ -116,14 +116,14 @@ namespace Zalrevik {
         /// Top-level keys are profile names, and each maps to a flat object of settings.
         /// </summary>
         private static IDictionary _loadAsMultiDictionary(string path) {
-            var d = JsonMapper.ToObject(((Resources.Load(path) as TextAsset)).ToString());
+            var json = JsonMapper.ToObject(((Resources.Load(path) as TextAsset)).ToString());
             IDictionary config = new Dictionary<string, object>();
-            foreach (var key in d.Keys) {
-                var envConfig = d[key];
-                IDictionary d1 = new Dictionary<string, string>();
-                config[key] = d1;
-                foreach (var key1 in envConfig.Keys) {
-                    d1[key1] = envConfig[key1].ToString();
+            foreach (var key in json.Keys) {
+                var envConfig = json[key];
+                IDictionary envProperties = new Dictionary<string, string>();
+                config[key] = envProperties;
+                foreach (var propertyKey in envConfig.Keys) {
+                    envProperties[propertyKey] = envConfig[propertyKey].ToString();
                 }
             }
 
@@ -139,8 +139,8 @@ namespace Zalrevik {
             ISet<string> keys = new HashSet<string>();
             foreach (PropertySource propertySource in env.propertySources) {
                 if (propertySource is EnumerablePropertySource) {
-                    var strings = ((EnumerablePropertySource)propertySource).GetPropertyNames();
-                    CollectionUtils.AddAll(keys, strings);
+                    var propertyNames = ((EnumerablePropertySource)propertySource).GetPropertyNames();
+                    CollectionUtils.AddAll(keys, propertyNames);
                 }
             }
 
@@ -155,8 +155,8 @@ namespace Zalrevik {
             foreach (PropertySource propertySource in env.propertySources) {
                 if (propertySource is EnumerablePropertySource) {
                     sb.AppendFormat("#################  {0} ################# \n", propertySource.Name);
-                    var ss = ((EnumerablePropertySource)propertySource).GetPropertyNames();
-                    foreach (string property in ss) {
+                    var propertyNames = ((EnumerablePropertySource)propertySource).GetPropertyNames();
+                    foreach (string property in propertyNames) {
                         sb.AppendFormat("{0} = {1}\n", property, env.GetProperty(property));
                     }
 

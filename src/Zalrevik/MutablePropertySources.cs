@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Zalrevik {
     public class MutablePropertySources : PropertySources, IEnumerable<PropertySource>, IEnumerable {
-        private readonly IList<PropertySource> _resourceList = new List<PropertySource>();
+        private readonly IList<PropertySource> _propertySourceList = new List<PropertySource>();
 
         /// <summary>
         /// Position decides precedence: the resolver walks this list front to back and stops at the
@@ -11,12 +11,12 @@ namespace Zalrevik {
         /// </summary>
         public void AddFirst(PropertySource propertySource) {
             this.RemoveIfPresent(propertySource);
-            this._resourceList.Insert(0, propertySource);
+            this._propertySourceList.Insert(0, propertySource);
         }
 
         public void AddLast(PropertySource propertySource) {
             this.RemoveIfPresent(propertySource);
-            this._resourceList.Add(propertySource);
+            this._propertySourceList.Add(propertySource);
         }
 
         /// <summary>
@@ -24,11 +24,11 @@ namespace Zalrevik {
         /// instance is removed, not another source with the same name.
         /// </summary>
         private void RemoveIfPresent(PropertySource propertySource) {
-            this._resourceList.Remove(propertySource);
+            this._propertySourceList.Remove(propertySource);
         }
         
         public IEnumerator<PropertySource> GetEnumerator() {
-            return this._resourceList.GetEnumerator();
+            return this._propertySourceList.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator() {
@@ -45,7 +45,7 @@ namespace Zalrevik {
                 return null;
             }
 
-            return this._resourceList[idx];
+            return this._propertySourceList[idx];
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Zalrevik {
         /// </summary>
         private int IndexOf(string name) {
             int idx = -1;
-            foreach (PropertySource propertySource in this._resourceList) {
+            foreach (PropertySource propertySource in this._propertySourceList) {
                 idx++;
                 if (ObjectUtils.NullSafeEquals(name, propertySource.Name)) {
                     return idx;

@@ -6,7 +6,7 @@ namespace Zalrevik {
     /// Reflection helpers for finding properties and walking fields, base classes included.
     /// </summary>
     public static class ReflectionUtils {
-        private const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        private const BindingFlags DeclaredInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         public static PropertyInfo FindProperty(Type type, Predicate<PropertyInfo> filter) {
             foreach (var property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public)) {
@@ -20,7 +20,7 @@ namespace Zalrevik {
 
         public static void DoWithFields(Type type, Action<FieldInfo> callback, Func<FieldInfo, bool> filter) {
             for (var t = type; t != null && t != typeof(object); t = t.BaseType) {
-                foreach (var field in t.GetFields(AllInstance)) {
+                foreach (var field in t.GetFields(DeclaredInstance)) {
                     if (filter == null || filter(field)) {
                         callback(field);
                     }

@@ -131,11 +131,11 @@ namespace Game.Tests
             var items = new List<string> { "a" };
             list.ReplaceAll(items);
             items.Add("b");
-            list.ReplaceAll2(items);
+            list.ReplaceAllInPlace(items);
             Assert.Equal("b", list.transform.GetChild(1).GetComponent<Row>().data);
 
             list.ReplaceAll(new[] { "x", "y" });
-            list.ReplaceAll2(new[] { "z" });
+            list.ReplaceAllInPlace(new[] { "z" });
             HeadlessPlayer.Frame();
             Assert.Equal(1, list.transform.childCount);
         }

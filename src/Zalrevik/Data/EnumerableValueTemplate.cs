@@ -23,11 +23,11 @@ namespace Zalrevik.Data {
 
             var keyspace = ResolveKeySpace(entity.GetType());
 
-            listener(KeyValueEvent.BeforeInsert<T>(id, keyspace, entity.GetType(), entity));
+            PublishEvent(KeyValueEvent.BeforeInsert<T>(id, keyspace, entity.GetType(), entity));
 
             _entityValues.Add(entity);
 
-            listener(KeyValueEvent.AfterInsert<T>(id, keyspace, entity.GetType(), entity));
+            PublishEvent(KeyValueEvent.AfterInsert<T>(id, keyspace, entity.GetType(), entity));
 
             return entity;
         }
@@ -92,7 +92,7 @@ namespace Zalrevik.Data {
             return _entityValues;
         }
 
-        private void listener(KeyValueEvent evt) {
+        private void PublishEvent(KeyValueEvent evt) {
         }
     }
 }

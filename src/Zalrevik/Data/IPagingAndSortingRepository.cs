@@ -4,7 +4,7 @@ namespace Zalrevik.Data {
     /// <summary>
     /// Adds sorting and paging to the CRUD repository.
     /// </summary>
-    public interface IPagingAndSortingRepository<T,TT>:ICrudRepository<T,TT>,IRepository<T,TT> {
+    public interface IPagingAndSortingRepository<T,TID>:ICrudRepository<T,TID>,IRepository<T,TID> {
         /**
      * Returns all entities sorted by the given options.
      * 

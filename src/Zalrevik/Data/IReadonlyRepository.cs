@@ -6,20 +6,20 @@ namespace Zalrevik.Data {
     /// <summary>
     /// Read-only repository access.
     /// </summary>
-    public interface IReadonlyRepository<T,TT>:IRepository<T,TT> {
+    public interface IReadonlyRepository<T,TID>:IRepository<T,TID> {
         
-        bool ExistsById(TT id);
+        bool ExistsById(TID id);
 
         IEnumerable<T> FindAll();
 
-        T FindById(TT id);
+        T FindById(TID id);
         
     }
 
     /// <summary>
     /// Create, read, update and delete repository access.
     /// </summary>
-    public interface ICrudRepository<T,TT>:IRepository<T,TT> {
+    public interface ICrudRepository<T,TID>:IRepository<T,TID> {
         
         //Save a entity.
         S Save<S>(S entity) where S : T;  
@@ -27,9 +27,9 @@ namespace Zalrevik.Data {
         
         IEnumerable<S> SaveAll<S>(IEnumerable<S> entities) where S : T;
 
-        bool ExistsById(TT id);
+        bool ExistsById(TID id);
 
-        T FindById(TT id);
+        T FindById(TID id);
 
         IEnumerable<T> FindAll();
 

@@ -1,11 +1,11 @@
 namespace Zalrevik.Data {
     /// <summary>
-    /// Marker of a repository of entities T with ids TT; the factories read T and TT from it.
+    /// Marker of a repository of entities T with ids TID; the factories read T and TID from it.
     /// </summary>
-    public interface IRepository<T, TT> {
+    public interface IRepository<T, TID> {
     }
 
-    public interface IKeyValueRepository<T, TT> : IPagingAndSortingRepository<T, TT> {
+    public interface IKeyValueRepository<T, TID> : IPagingAndSortingRepository<T, TID> {
     }
 
     public interface IPage<T> {

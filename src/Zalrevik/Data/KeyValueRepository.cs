@@ -7,7 +7,7 @@ namespace Zalrevik.Data {
     /// Repository over key-value operations; both entityInformation and operations must be set
     /// before use.
     /// </summary>
-    public class KeyValueRepository<T, TT> : IKeyValueRepository<T, TT> {
+    public class KeyValueRepository<T, TID> : IKeyValueRepository<T, TID> {
         private IEntityInformation _entityInformation;
         private IKeyValueOperations _operations;
 
@@ -29,12 +29,12 @@ namespace Zalrevik.Data {
             Assert.NotNull(_operations, "KeyValueOperations must not be null!");
         }
 
-        public T0 Save<T0>(T0 entity) where T0 : T {
+        public S Save<S>(S entity) where S : T {
             // Message reads entityInformation, so a missing one fails here with a null reference,
             // not the assertion.
             Assert.NotNull(entity, $"Entity must not be null!{entityInformation.GetJavaType()}");
 
-            var id = (TT)_entityInformation.GetRequiredId(entity);
+            var id = (TID)_entityInformation.GetRequiredId(entity);
 
             // Entities that are not new are updated in place; new ones are inserted, which the
             // list template refuses for an id that already exists.
@@ -45,8 +45,8 @@ namespace Zalrevik.Data {
             return _operations.Insert(id, entity);
         }
 
-        public IEnumerable<T0> SaveAll<T0>(IEnumerable<T0> entities) where T0 : T {
-            var ret = new List<T0>();
+        public IEnumerable<S> SaveAll<S>(IEnumerable<S> entities) where S : T {
+            var ret = new List<S>();
             foreach (var entity in entities) {
                 // Saved one at a time; a failure stops the loop with the earlier ones already
                 // saved.
@@ -56,7 +56,7 @@ namespace Zalrevik.Data {
             return ret;
         }
 
-        public bool ExistsById(TT id) {
+        public bool ExistsById(TID id) {
             return FindById(id) != null;
         }
 
@@ -64,7 +64,7 @@ namespace Zalrevik.Data {
             return operations.FindAll<T>();
         }
 
-        public T FindById(TT id) {
+        public T FindById(TID id) {
             // For value-type ids this is never true.
             if (id == null) {
                 throw new ArgumentException("The given id must not be null!");
@@ -74,10 +74,10 @@ namespace Zalrevik.Data {
         }
 
         public void Delete(T entity) {
-            DeleteById((TT)entityInformation.GetRequiredId(entity));
+            DeleteById((TID)entityInformation.GetRequiredId(entity));
         }
 
-        public void DeleteById(TT id) {
+        public void DeleteById(TID id) {
             operations.DeleteById<T>(id, entityInformation.GetJavaType());
         }
 
@@ -85,7 +85,7 @@ namespace Zalrevik.Data {
             operations.DeleteAll(entityInformation.GetJavaType());
         }
 
-        public void DeleteAll<T0>(IEnumerable<T0> entities) where T0 : T {
+        public void DeleteAll<S>(IEnumerable<S> entities) where S : T {
             foreach (var entity in entities) {
                 Delete(entity);
             }

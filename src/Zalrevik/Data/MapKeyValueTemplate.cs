@@ -40,11 +40,11 @@ namespace Zalrevik.Data {
         }
 
         public T FindById<T>(object id) {
-            var keyspace = typeof(T);
-            var domainType = ResolveKeySpace(keyspace);
+            var domainType = typeof(T);
+            var keyspace = ResolveKeySpace(domainType);
 
             // The listener may reload the dictionary through the store before the lookup.
-            listener?.OnBeforeRead(domainType, keyspace, mapKeyValueStore);
+            listener?.OnBeforeRead(keyspace, domainType, mapKeyValueStore);
 
             // Returns null when the id is absent; with a value type T, the cast of null throws.
             return (T)(_entityMap.Contains(id) ? _entityMap[id] : null);
@@ -55,10 +55,10 @@ namespace Zalrevik.Data {
         }
 
         public override IEnumerable<T> FindAll<T>() {
-            var keyspace = typeof(T);
-            var domainType = ResolveKeySpace(keyspace);
+            var domainType = typeof(T);
+            var keyspace = ResolveKeySpace(domainType);
 
-            listener?.OnBeforeRead(domainType, keyspace, mapKeyValueStore);
+            listener?.OnBeforeRead(keyspace, domainType, mapKeyValueStore);
 
             // The cast to T is lazy; an entry of another type fails only when enumerated.
             return _entityMap.Values.Cast<T>();

@@ -41,7 +41,7 @@ namespace Zalrevik.Mui {
             }
         }
 
-        public void ReplaceAll2(IList source) {
+        public void ReplaceAllInPlace(IList source) {
             int scount = source.Count;
             int tcount = _source.Count;
             for (int i = scount; i < tcount; i++) {
@@ -60,7 +60,6 @@ namespace Zalrevik.Mui {
         public void RemoveItemAt(int index) {
             if (index < 0 || index >= _source.Count) return;
 
-            var data = _source[index];
             _source.RemoveAt(index);
             var go = _children[index];
             _children.RemoveAt(index);
