@@ -21,9 +21,9 @@ public class BoxFullLevelNowCoinUIMediator : EventMediator
     public override void OnRegister()
     {
         view.SetImgEvent();
-        view.dispatcher.AddListener("Event_OnClickGetBtn", OnClickGetBtn);
+        view.dispatcher.AddListener(BoxFullLevelNowCoinUIView.Event_OnClickGetBtn, OnClickGetBtn);
 
-        view.dispatcher.AddListener("Event_OnClickGoOnBtn", OnClickGoOnBtn);
+        view.dispatcher.AddListener(BoxFullLevelNowCoinUIView.Event_OnClickGoOnBtn, OnClickGoOnBtn);
 
         // Dictionary Add throws if a view is already registered under FullLevelNowCoinUI, so a
         // second registration fails.

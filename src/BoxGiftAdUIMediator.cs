@@ -168,7 +168,7 @@ public class BoxGiftAdUIMediator : EventMediator {
 
     // 判断，是领取，还是播放广告
     private void OnCheckOpenState() {
-        view.SwichState(true,model);
+        view.SwitchState(true,model);
     }
 
     private void OnCheckAgain() {

@@ -90,13 +90,13 @@ public class BoxGiftAdUIView : View {
     }
     
     public override void ShowVisible(bool enabled) {
-        View triangleView;
-        // TryGetValue leaves triangleView null when no LevleUPUI view is registered, and the next
+        View levelUpView;
+        // TryGetValue leaves levelUpView null when no LevleUPUI view is registered, and the next
         // line then throws.
-        model.UI_View_Dic.TryGetValue(UIName.LevleUPUI, out triangleView);
+        model.UI_View_Dic.TryGetValue(UIName.LevleUPUI, out levelUpView);
         // While the level-up view is open, showing this popup is refused and only the re-check
         // event is sent.
-        if (triangleView.gameObject.activeSelf == true && enabled == true) {
+        if (levelUpView.gameObject.activeSelf == true && enabled == true) {
             CancelInvoke();
             dispatcher.Dispatch(Event_CheckAgain);
             return;
@@ -108,7 +108,7 @@ public class BoxGiftAdUIView : View {
             //1.8.3 版本的修改，让红包界面和棋盘不冲突
             dispatcher.Dispatch(Event_CheckOpenState);
             //修改棋盘的状态
-            dispatcher.Dispatch(Event_BoxGiftSetArenaState,(int)0);
+            dispatcher.Dispatch(Event_BoxGiftSetArenaState,0);
         }
         else {
             // Stops the repeating button animations and any pending ShowGiveUpBtn.
@@ -124,13 +124,13 @@ public class BoxGiftAdUIView : View {
         Transform temp = transform.Find("OverClickBackBtn");
         temp.SetAsFirstSibling();
         temp.GetComponent<Image>().color = new Color(0,0,0,0.7843f);
-        Component component = transform.Find("ScreenAdaption_RedGiftUI_Center");
-        component.transform.localPosition = Vector3.zero;
-        component.transform.localScale = Vector3.one;
+        Transform center = transform.Find("ScreenAdaption_RedGiftUI_Center");
+        center.localPosition = Vector3.zero;
+        center.localScale = Vector3.one;
     }
     
     //显示的状态
-    internal void SwichState(bool sw,Model m) {
+    internal void SwitchState(bool sw,Model m) {
         if (sw) {
 
             if (GameSignalManager.getInstance().isShowWaitToTake)
@@ -181,7 +181,7 @@ public class BoxGiftAdUIView : View {
     //点击显示离开的时候
     private void GiveUpBtn() {
 
-        dispatcher.Dispatch(Event_BoxGiftSetArenaState, (int)1);
+        dispatcher.Dispatch(Event_BoxGiftSetArenaState, 1);
 
         dispatcher.Dispatch(Event_OnGiveUpBtn);
        

@@ -9,9 +9,9 @@ public class BoxGiftCoinEffect : MonoBehaviour
     int CurFrameNum;
 
     /// <summary>
-    /// Despite the name this is seconds per frame: 0.1 s gives about 10 frames per second.
+    /// Seconds per frame: 0.1 s gives about 10 frames per second.
     /// </summary>
-    private float FPS = 0.1f; //播放速度
+    private float frameInterval = 0.1f; //播放速度
     private bool isPlay = true;
     private float time;
 
@@ -43,7 +43,7 @@ public class BoxGiftCoinEffect : MonoBehaviour
         if (isPlay)
         {
             // time starts at 0, so the first frame change happens on the first Update.
-            if (Time.time - this.time >= FPS)
+            if (Time.time - this.time >= frameInterval)
             {
                 if (CurFrameNum >= Frames.Count)
                 {

@@ -53,7 +53,7 @@ public class BoxTxUIMediator : EventMediator {
             On_GetTriangleHistoryBackToView);
         
         dispatcher.AddListener("RedGift_SocialUserConnectionInfo", OnSocialUserConnection);
-        dispatcher.AddListener("RedGift_SocialConnectSuccess", OnWithdrawRequestSuccess);
+        dispatcher.AddListener("RedGift_SocialConnectSuccess", OnSocialConnectSuccess);
         dispatcher.AddListener("Server_SystemError", OnServerSystemError);
         dispatcher.AddListener(RedGiftEvents.SocialApiResultError, OnSocialApiResultError);
     }
@@ -181,7 +181,7 @@ public class BoxTxUIMediator : EventMediator {
         OnResetInfo();
     }
 
-    private void OnWithdrawRequestSuccess() {
+    private void OnSocialConnectSuccess() {
         view.ShowTipsText(R.strings.hb_connect_success);
     }
     

@@ -470,7 +470,7 @@ public class BoxTxUIView : View
 
         for (int i = 0; i < data.orders.Count; i++)
         {
-            GameObject temp = (GameObject)GameObject.Instantiate(historyItem);
+            GameObject temp = GameObject.Instantiate(historyItem);
             // A scale of 1 is set afterwards because reparenting keeps the world scale.
             temp.transform.parent = historyContent.transform;   // 设置父物体后 position 跟 rotation 不变 scale会自动变化
             temp.transform.Find("BgUp").Find("OrderNumText").GetComponent<I18nedText>().SetParams(data.orders[i].id.ToString());

@@ -60,8 +60,8 @@ public class NewMenuMediator : EventMediator {
     {
         if (view != null)
         {
-            RedGift.ScRedGiftOpenReward ScBall_openBall = (RedGift.ScRedGiftOpenReward)e.data;
-            view.Box_SuccBackSingle (ScBall_openBall);
+            RedGift.ScRedGiftOpenReward openReward = (RedGift.ScRedGiftOpenReward)e.data;
+            view.Box_SuccBackSingle (openReward);
         }
     }
 

@@ -38,7 +38,7 @@ public class NewShopUIMediator : EventMediator
         // The cost is passed as a negative amount, so the view's consume count must already be set
         // for the item being bought.
         model.AddCoin(-view.chouJiangCost, "");
-        view.turnGrid(view.id);
+        view.turnGrid(view.currentPageType);
     }
 
     private void Watch_ADEvent()

@@ -32,7 +32,7 @@ public class NewShopUIView : View
 	private GameObject Stamp_Btn;
 	private Transform currentUISelect;
 	private Transform currentStampSelect;
-	private int totalWatchADCount;
+	private int adRewardCoins;
 	internal int chouJiangCount;
 	internal int chouJiangCost;
 
@@ -56,8 +56,8 @@ public class NewShopUIView : View
 		ExitBtn.GetComponent<Button>().onClick.AddListener(OnExitBtn);
 		// Option 1061 holds the coin reward per ad as an integer string; int.Parse throws if the
 		// value is not numeric.
-		totalWatchADCount = int.Parse(defManager.GetGameOptionString(1061));
-		kanGuangGaoBtn.transform.Find("Text").GetComponent<Text>().text = "+" + totalWatchADCount.ToString();
+		adRewardCoins = int.Parse(defManager.GetGameOptionString(1061));
+		kanGuangGaoBtn.transform.Find("Text").GetComponent<Text>().text = "+" + adRewardCoins.ToString();
 		loadChouJiangCount();
 		chouJiangBtn.GetComponent<Button>().onClick.AddListener(OnChouJiangButton);
 		kanGuangGaoBtn.GetComponent<Button>().onClick.AddListener(WatchAd);
@@ -83,32 +83,32 @@ public class NewShopUIView : View
 	/// </summary>
 	private void InitItems(int type)
 	{
-		Transform gird = type == 2 ? SkinUiGrid.transform : StampUiGrid.transform;
-		for (int i = 1; i < gird.transform.childCount; i++)
+		Transform grid = type == 2 ? SkinUiGrid.transform : StampUiGrid.transform;
+		for (int i = 1; i < grid.transform.childCount; i++)
 		{
-			gird.transform.GetChild(i).gameObject.SetActive(false);
-			gird.transform.GetChild(i).GetChild(0).GetChild(0).GetComponent<Button>().onClick.RemoveAllListeners();
+			grid.transform.GetChild(i).gameObject.SetActive(false);
+			grid.transform.GetChild(i).GetChild(0).GetChild(0).GetComponent<Button>().onClick.RemoveAllListeners();
 		}
 
-		List<ShopItemDef> NewShop = new List<ShopItemDef>();
+		List<ShopItemDef> shopItemDefs = new List<ShopItemDef>();
 		for (int i = 1; i < 7; i++)
 		{
 			// Shop ids follow type * 1000 + slot, so skin slot 3 is id 2003. Missing ids are
 			// skipped and the remaining items fill the slots in order.
-			var posType = type * 1000 + i;
-			ShopItemDef item = defManager.GetShopItemDefById(posType);
+			var itemId = type * 1000 + i;
+			ShopItemDef item = defManager.GetShopItemDefById(itemId);
 			if (item != null)
 			{
-				NewShop.Add(item);
+				shopItemDefs.Add(item);
 			}
 		}
 
 		for (int i = 1; i < 7; i++)
 		{
 			// Stops at the number of defs found; extra slots stay hidden from the loop above.
-			if (i > NewShop.Count) break;
-			ResetItem(gird.transform.GetChild(i));
-			ShowItem(gird.transform.GetChild(i), NewShop[i - 1]);
+			if (i > shopItemDefs.Count) break;
+			ResetItem(grid.transform.GetChild(i));
+			ShowItem(grid.transform.GetChild(i), shopItemDefs[i - 1]);
 		}
 	}
 
@@ -210,7 +210,7 @@ public class NewShopUIView : View
 			dispatcher.Dispatch(NewShopUIEvent.ChangeStamp);
 	}
 
-	private void ChangeChouJiangCountText(int type)
+	private void UpdateChouJiangCost(int type)
 	{
 		// After five draws the price becomes the sentinel 999999999; SetPageButton compares
 		// against this exact value to hide the draw button, so both places must change together.
@@ -239,7 +239,7 @@ public class NewShopUIView : View
 	/// Holds the page type currently shown, 2 or 3. It starts on skins, matching the
 	/// loadChouJiangCount call in Start.
 	/// </summary>
-	internal int id = 2;
+	internal int currentPageType = 2;
 
 	internal void turnGrid(int type)
 	{
@@ -260,10 +260,10 @@ public class NewShopUIView : View
 			}
 		}
 
-		StartCoroutine(cwwwwwwww(allItem));
+		StartCoroutine(PlayDrawAnimation(allItem));
 	}
 
-    IEnumerator cwwwwwwww(List<TemporaryItem> allItem)
+    IEnumerator PlayDrawAnimation(List<TemporaryItem> allItem)
     {
 		yield return null;
 		// Runs one frame after turnGrid disabled the draw button. allItem must hold at least one
@@ -340,7 +340,7 @@ public class NewShopUIView : View
 
 		chouJiangCount += 1;
 		// The count is saved under the drawn item's type, but chouJiangCount holds the count of
-		// the page selected by id, so a draw must only start on the page being shown.
+		// the currentPageType page, so a draw must only start on the page being shown.
 		PlayerPrefs.SetInt("NewShopUIView_ChouJiangCoutType" + temporaryI.type, chouJiangCount);
 		if (temporaryI.type == 2)
 			dispatcher.Dispatch(NewShopUIEvent.ChangeUI);
@@ -399,7 +399,7 @@ public class NewShopUIView : View
 				Stamp_Btn.transform.Find("selected").gameObject.SetActive(false);
 				Stamp_Btn.transform.Find("y").gameObject.SetActive(false);
 				Stamp_Btn.transform.Find("g").gameObject.SetActive(true);
-				id = 2;
+				currentPageType = 2;
 				break;
 			case "Stamp":
 				StampUiGrid.gameObject.SetActive(true);
@@ -409,7 +409,7 @@ public class NewShopUIView : View
 				Stamp_Btn.transform.Find("selected").gameObject.SetActive(true);
 				Stamp_Btn.transform.Find("y").gameObject.SetActive(true);
 				Stamp_Btn.transform.Find("g").gameObject.SetActive(false);
-				id = 3;
+				currentPageType = 3;
 				break;
 		}
 
@@ -419,7 +419,7 @@ public class NewShopUIView : View
 
 	private void loadChouJiangCount()
 	{
-		switch (id)
+		switch (currentPageType)
 		{
 			case 2:
 				if (PlayerPrefs.HasKey("NewShopUIView_ChouJiangCoutType2"))
@@ -447,7 +447,7 @@ public class NewShopUIView : View
 				break;
 		}
 
-		ChangeChouJiangCountText(id);
+		UpdateChouJiangCost(currentPageType);
 		chouJiangBtn.transform.Find("Text").GetComponent<Text>().text = chouJiangCost.ToString();
 	}
 

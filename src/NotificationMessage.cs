@@ -16,11 +16,11 @@ public class NotificationMessage : MonoBehaviour
         if (Application.platform != RuntimePlatform.IPhonePlayer)
             return;
 
-        var today = DateTime.Now.Year;
+        var year = DateTime.Now.Year;
         var month = DateTime.Now.Month;
         var day = DateTime.Now.Day;
 
-        var delayTime = new DateTime(today, month, day, hour, 0, 0);
+        var delayTime = new DateTime(year, month, day, hour, 0, 0);
         AddNotificationMessage(title, message, delayTime, repeat);
     }
 

@@ -71,40 +71,39 @@ public class RedGiftV3Command : EventCommand {
 
     private void account_getSocialConnections(IEvent evt)
     {
-		var ccmsg = (ScAccountGetSocialConnections)evt.data;
-		Debug.LogFormat("[RedGiftV3] 社交用户关联列表 {0}", ccmsg);
+		var reply = (ScAccountGetSocialConnections)evt.data;
+		Debug.LogFormat("[RedGiftV3] 社交用户关联列表 {0}", reply);
 		// Rebuilt on every reply and keyed by providerId, so a later entry with the same provider
 		// replaces an earlier one. A null reply still stores an empty map in the model.
 		IDictionary<string, PsSocialUserConnection> conns = new Dictionary<string, PsSocialUserConnection>();
-		if (ccmsg != null && ccmsg.connections != null)
+		if (reply != null && reply.connections != null)
 		{
 			conns.Clear();
-            foreach (var conn in ccmsg.connections)
+            foreach (var conn in reply.connections)
 			{
 				conns[conn.providerId] = conn;
 			}
 		}
 		gameModel.socialUserConnections = conns;
-		this.contextDispatcher.Dispatch("RedGift_SocialUserConnections", ccmsg);
+		this.contextDispatcher.Dispatch("RedGift_SocialUserConnections", reply);
 
-		// "7" is the provider id this flow sends when connecting. Its presence means the account
+		// This flow connects with the WeChat provider id. Its presence means the account
 		// is already bound.
-		if (conns.ContainsKey("7"))
+		if (conns.ContainsKey(RedGift.RedGift.SocialProviderWechat))
 		{
-			PsSocialUserConnection conn = conns["7"];
 			this.contextDispatcher.Dispatch("RedGift_SocialUserConnectionInfo");		
 		}
     }
 
 	private void account_connectSocial(IEvent evt)
 	{
-        var ccmsg = (ScAccountConnectSocial)evt.data;
-        Debug.LogFormat("[RedGiftV3] 社交用户关联结果 {0}", ccmsg);
+        var reply = (ScAccountConnectSocial)evt.data;
+        Debug.LogFormat("[RedGiftV3] 社交用户关联结果 {0}", reply);
 		// Only code 0 raises an event. On success the connection list is fetched again so the
 		// model reflects the new binding.
-		if (ccmsg.resultCode == 0)
+		if (reply.resultCode == RedGift.RedGift.ConnectSocialSuccess)
 		{
-			this.contextDispatcher.Dispatch("RedGift_SocialConnectSuccess", ccmsg);
+			this.contextDispatcher.Dispatch("RedGift_SocialConnectSuccess", reply);
 		    messageSender.CsAccountGetSocialConnections();
     
         }

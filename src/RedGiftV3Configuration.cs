@@ -87,19 +87,19 @@ public class RedGiftV3Configuration
 	{
         // Reads hb-type from app metadata. An empty or non-numeric value falls back to 5: "2"
         // gives 2, while "x" gives 5.
-        string assembla = AndroidUtils.GetMetaDataValue("renrerio.hb-type");
-        int hbType_ = hbType;
-        if (!string.IsNullOrEmpty(assembla))
+        string hbTypeStr = AndroidUtils.GetMetaDataValue("renrerio.hb-type");
+        int result = hbType;
+        if (!string.IsNullOrEmpty(hbTypeStr))
         {
             try
             {
-                hbType_ = int.Parse(assembla);
+                result = int.Parse(hbTypeStr);
             }
             catch (Exception ex)
             {
             }
         }
-        return hbType_;
+        return result;
     }
 
 }

@@ -54,53 +54,52 @@ public class RedGiftV3WechatManager
             _owner = owner;
         }
 
-        public void OnAuthorizeResult(WechatResponse success)
+        public void OnAuthorizeResult(WechatResponse response)
         {
-            Debug.Log(string.Format("RedGift Wechat OnAuthorizeResult ${0}", success));
+            Debug.Log(string.Format("RedGift Wechat OnAuthorizeResult ${0}", response));
             // A failed step dispatches SocialApiResultError with the error message and ends the
             // chain.
-            if (!success.isSuccess)
+            if (!response.isSuccess)
             {
-                _owner.dispatcher.Dispatch(RedGiftEvents.SocialApiResultError, success.errmsg);
+                _owner.dispatcher.Dispatch(RedGiftEvents.SocialApiResultError, response.errmsg);
                 return;
             }
-			_owner.client.ExchangeAccessToken(success.code);
+			_owner.client.ExchangeAccessToken(response.code);
         }
 
-        public void OnAccessToken(WechatResponse success)
+        public void OnAccessToken(WechatResponse response)
         {
-            Debug.Log(string.Format("RedGift Wechat OnAccessToken ${0}", success));
-            if (!success.isSuccess)
+            Debug.Log(string.Format("RedGift Wechat OnAccessToken ${0}", response));
+            if (!response.isSuccess)
             {
-                _owner.dispatcher.Dispatch(RedGiftEvents.SocialApiResultError, success.errmsg);
+                _owner.dispatcher.Dispatch(RedGiftEvents.SocialApiResultError, response.errmsg);
                 return;
             }
             // Kept because OnUserInfo reads the tokens from it, so OnUserInfo relies on this step
             // having succeeded first.
-            _owner.accessResult = success;
-			_owner.client.GetUserInfo(success.accessToken, success.openid);
+            _owner.accessResult = response;
+			_owner.client.GetUserInfo(response.accessToken, response.openid);
         }
 
-        public void OnUserInfo(WechatResponse success)
+        public void OnUserInfo(WechatResponse response)
         {
-            Debug.Log(string.Format("RedGift Wechat OnUserInfo ${0}", success));
-            if (!success.isSuccess)
+            Debug.Log(string.Format("RedGift Wechat OnUserInfo ${0}", response));
+            if (!response.isSuccess)
             {
-                _owner.dispatcher.Dispatch(RedGiftEvents.SocialApiResultError, success.errmsg);
+                _owner.dispatcher.Dispatch(RedGiftEvents.SocialApiResultError, response.errmsg);
                 return;
             }
-            _owner.userInfoResult = success;
+            _owner.userInfoResult = response;
 
-            var cfg = new CsAccountConnectSocial();
-            // "7" is the key that RedGiftV3Command looks for in the connection list.
-            cfg.providerId = "7";
-            cfg.accessToken = _owner.accessResult.accessToken;
-            cfg.refreshToken = _owner.accessResult.refreshToken;
-            cfg.providerUserId = _owner.userInfoResult.openid;
-            cfg.nickname = _owner.userInfoResult.nickname;
-            cfg.imageUrl = _owner.userInfoResult.headimgurl;
-            cfg.unionId = _owner.userInfoResult.unionid;
-            _owner.dispatcher.Dispatch(RedGiftEvents.SocialConnectReq, cfg);
+            var request = new CsAccountConnectSocial();
+            request.providerId = RedGift.RedGift.SocialProviderWechat;
+            request.accessToken = _owner.accessResult.accessToken;
+            request.refreshToken = _owner.accessResult.refreshToken;
+            request.providerUserId = _owner.userInfoResult.openid;
+            request.nickname = _owner.userInfoResult.nickname;
+            request.imageUrl = _owner.userInfoResult.headimgurl;
+            request.unionId = _owner.userInfoResult.unionid;
+            _owner.dispatcher.Dispatch(RedGiftEvents.SocialConnectReq, request);
         }
     }
 

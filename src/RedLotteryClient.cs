@@ -42,9 +42,7 @@ public class RedLotteryClient
     {
         Debug.Log("[RedLotteryClient] LotteryEventType.SpiUserIdRequest");
 
-        // UserId is boxed as an object so that the dispatcher overload taking data is used.
-        object object1 = Model.UserId;
-        dispatcher.Dispatch(LotteryEventType.SpiUserId, object1);
+        dispatcher.Dispatch(LotteryEventType.SpiUserId, Model.UserId);
     }
 
     private void OnRedGiftQuestRewarded(IEvent evt)
