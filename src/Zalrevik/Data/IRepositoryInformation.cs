@@ -1,7 +1,4 @@
 namespace Zalrevik.Data {
-    /// <summary>
-    /// Declared as a class despite the interface-style name; it has no members.
-    /// </summary>
-    public class IRepositoryInformation {
+    public interface IRepositoryInformation {
     }
 }
